@@ -1,0 +1,63 @@
+using Boo.Lang.Runtime;
+using LitJson;
+using UnityEngine;
+
+[System.Serializable]
+public class sceneForgot : MonoBehaviour
+{
+	public Poker poker;
+
+	public sceneForgot() {
+	}
+
+	public virtual void Start()
+	{
+		UIEventListener.Get(GameObject.Find("btnRecover")).onClick = new UIEventListener.VoidDelegate(go => this.btnRecover());
+		UIEventListener.Get(GameObject.Find("btnCancel")).onClick = new UIEventListener.VoidDelegate(go => this.btnCancel());
+	}
+
+	public virtual void Update()
+	{
+	}
+
+	public virtual void btnRecover()
+	{
+		base.StartCoroutine_Auto(this.GetAccount());
+	}
+
+	public virtual System.Collections.IEnumerator GetAccount()
+	{
+		string email = ((UIInput)GameObject.Find("txtCreateEmail").GetComponent(typeof(UIInput))).value;
+		Debug.Log(email);
+		this.poker = new Poker();
+		// The e-mail goes into the query unescaped; an empty field still sends a request.
+		yield return base.StartCoroutine_Auto(this.poker.api("forgot.php?email=" + email));
+		this.OnRequestFinished(this.poker.data);
+	}
+
+	public virtual void btnCancel()
+	{
+		Application.LoadLevel("Login");
+	}
+
+	public virtual void OnRequestFinished(object response)
+	{
+		Debug.Log(RuntimeServices.op_Addition("Response: ", response.ToString()));
+		// A null or false response is skipped silently and the label keeps its text.
+		if (RuntimeServices.ToBool(response)) {
+			JsonData jsondata = (JsonData)JsonMapper.ToObject(response.ToString());
+			// A response without response.error throws, which is swallowed so the label stays
+			// unchanged.
+			try {
+				Debug.Log("Login Response Try");
+				((UILabel)GameObject.Find("lblNotify").GetComponent(typeof(UILabel))).text = ((JsonData)jsondata["response"]["error"]).ToString();
+			}
+			catch (System.Exception) {
+			}
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,99 @@
+using Boo.Lang.Runtime;
+using LitJson;
+using UnityEngine;
+
+[System.Serializable]
+public class sceneHilo : MonoBehaviour
+{
+	public Poker poker;
+	[System.NonSerializedAttribute()]
+	public static object uid;
+
+	public sceneHilo() {
+	}
+
+	public virtual void Awake()
+	{
+	}
+
+	public virtual void Start()
+	{
+		UIEventListener.Get(GameObject.Find("btnBack")).onClick = new UIEventListener.VoidDelegate(go => this.btnBack());
+		// Server, panel and key are rewritten on every start, overriding stored values; other
+		// scenes read these prefs to build requests.
+		PlayerPrefs.SetString("server", "https://gameserver.example/api2.5/");
+		PlayerPrefs.SetString("panel", "https://gameserver.example/panel/");
+		PlayerPrefs.SetString("key", "YOUR_API_KEY");
+		// btnBack uses lastlevel, so this makes Back go to Home.
+		PlayerPrefs.SetString("lastlevel", "Home");
+		// Only logged; nothing stops a later Connect attempt.
+		if (UnityEngine.Application.internetReachability == NetworkReachability.NotReachable) {
+			Debug.Log("No internet");
+		}
+	}
+
+	public virtual System.Collections.IEnumerator Connect()
+	{
+		((UIButton)GameObject.Find("btnRetry").GetComponent(typeof(UIButton))).isEnabled = false;
+		this.poker = new Poker();
+		yield return base.StartCoroutine_Auto(this.poker.api("login.php?action=process"));
+		this.OnRequestFinished(this.poker.data);
+	}
+
+	public virtual void btnBack()
+	{
+		Application.LoadLevel(PlayerPrefs.GetString("lastlevel"));
+	}
+
+	public virtual void OnRequestFinished(object response)
+	{
+		((UIProgressBar)GameObject.Find("prgBar").GetComponent(typeof(UIProgressBar))).value = 0.7f;
+		if (RuntimeServices.ToBool(response)) {
+			((UIProgressBar)GameObject.Find("prgBar").GetComponent(typeof(UIProgressBar))).value = 0.8f;
+			Debug.Log(response.ToString());
+			JsonData jsondata = (JsonData)JsonMapper.ToObject(response.ToString());
+			try {
+				((UIProgressBar)GameObject.Find("prgBar").GetComponent(typeof(UIProgressBar))).value = 0.9f;
+				((UIProgressBar)GameObject.Find("prgBar").GetComponent(typeof(UIProgressBar))).value = 1f;
+				// "NOUSER" means no account is bound; the stored name is cleared so Login starts
+				// fresh.
+				if (((JsonData)jsondata["response"]["playerName"]).ToString() == "NOUSER") {
+					PlayerPrefs.SetString("playerName", string.Empty);
+					Application.LoadLevel("Login");
+				}
+				else {
+					// All six fields must exist; any missing one throws after earlier prefs were
+					// already written, leaving a partial update.
+					PlayerPrefs.SetString("playerName", ((JsonData)jsondata["response"]["playerName"]).ToString());
+					PlayerPrefs.SetString("playerBank", ((JsonData)jsondata["response"]["playerBank"]).ToString());
+					PlayerPrefs.SetString("playerBankAmount", ((JsonData)jsondata["response"]["playerBankAmount"]).ToString());
+					PlayerPrefs.SetString("playerRank", ((JsonData)jsondata["response"]["playerRank"]).ToString());
+					PlayerPrefs.SetString("playerAvatar", ((JsonData)jsondata["response"]["playerAvatar"]).ToString());
+					// loadVocab feeds the random notice text on the avatar screen.
+					PlayerPrefs.SetString("loadVocab", ((JsonData)jsondata["response"]["loadVocab"]).ToString());
+					Debug.Log(RuntimeServices.op_Addition("Response: ", ((JsonData)jsondata["response"]["playerAvatar"]).ToString()));
+					Application.LoadLevel("Home");
+				}
+			}
+			catch (System.Exception exception) {
+				((UIProgressBar)GameObject.Find("prgBar").GetComponent(typeof(UIProgressBar))).value = 0f;
+				((UIButton)GameObject.Find("btnRetry").GetComponent(typeof(UIButton))).isEnabled = true;
+				Debug.Log(RuntimeServices.op_Addition("Err ", exception.Message));
+				Debug.Log(response.ToString());
+			}
+		}
+		else {
+			((UIButton)GameObject.Find("btnRetry").GetComponent(typeof(UIButton))).isEnabled = true;
+			((UIProgressBar)GameObject.Find("prgBar").GetComponent(typeof(UIProgressBar))).value = 0f;
+			Debug.Log("No data");
+		}
+	}
+
+	public virtual void Update()
+	{
+	}
+
+	public virtual void Main()
+	{
+	}
+}
