@@ -1,5 +1,5 @@
 using Boo.Lang.Runtime;
-using ZennoMex;
+using Engine.Poker;
 using UnityEngine;
 
 [System.Serializable]
@@ -45,6 +45,7 @@ public class sceneAvatar : MonoBehaviour
 		UIEventListener.Get(GameObject.Find("btnAvatar7")).onClick = new UIEventListener.VoidDelegate(go => this.btnAvatar7());
 		UIEventListener.Get(GameObject.Find("btnAvatar8")).onClick = new UIEventListener.VoidDelegate(go => this.btnAvatar8());
 		UIEventListener.Get(GameObject.Find("btnAvatar9")).onClick = new UIEventListener.VoidDelegate(go => this.btnAvatar9());
+		UIEventListener.Get(GameObject.Find("btnPicture")).onClick = new UIEventListener.VoidDelegate(go => this.btnPicture());
 		// Each slot loads its preview concurrently; slot 0 also shows a server preset image.
 		base.StartCoroutine_Auto(this.loadAvatar("btnAvatar0/imgAvatar", "avatar0.jpg"));
 		base.StartCoroutine_Auto(this.loadAvatar("btnAvatar1/imgAvatar", "avatar1.jpg"));

@@ -19,6 +19,7 @@ public class sceneHilo : MonoBehaviour
 	public virtual void Start()
 	{
 		UIEventListener.Get(GameObject.Find("btnBack")).onClick = new UIEventListener.VoidDelegate(go => this.btnBack());
+		UIEventListener.Get(GameObject.Find("btnRetry")).onClick = new UIEventListener.VoidDelegate(go => base.StartCoroutine_Auto(this.Connect()));
 		// Server, panel and key are rewritten on every start, overriding stored values; other
 		// scenes read these prefs to build requests.
 		PlayerPrefs.SetString("server", "https://gameserver.example/api2.5/");
@@ -30,6 +31,7 @@ public class sceneHilo : MonoBehaviour
 		if (UnityEngine.Application.internetReachability == NetworkReachability.NotReachable) {
 			Debug.Log("No internet");
 		}
+		base.StartCoroutine_Auto(this.Connect());
 	}
 
 	public virtual System.Collections.IEnumerator Connect()

@@ -1876,7 +1876,7 @@ public class scenePoker : MonoBehaviour
 	public virtual IEnumerator loadAvatar(GameObject pnlPlayer, string avatar)
 	{
 		Texture2D tex = null;
-		((UITexture) GameObject.Find("imgAvatar").GetComponent(typeof(UITexture))).mainTexture = (Texture) (Texture2D) Resources.Load("fail_pic", typeof(Texture2D));
+		((UITexture) GameObject.Find(pnlPlayer.name + "/imgAvatar").GetComponent(typeof(UITexture))).mainTexture = (Texture) (Texture2D) Resources.Load("fail_pic", typeof(Texture2D));
 		string url = string.Empty;
 		if (avatar.IndexOf(".jpg") > 0)
 		{
@@ -1908,11 +1908,11 @@ public class scenePoker : MonoBehaviour
 			}
 			else
 			{
-				((UITexture) GameObject.Find("imgAvatar").GetComponent(typeof(UITexture))).mainTexture = (Texture) (Texture2D) Resources.Load("fail_pic", typeof(Texture2D));
+				((UITexture) GameObject.Find(pnlPlayer.name + "/imgAvatar").GetComponent(typeof(UITexture))).mainTexture = (Texture) (Texture2D) Resources.Load("fail_pic", typeof(Texture2D));
 			}
 			if (avatar == string.Empty)
 			{
-				((UITexture) GameObject.Find("imgAvatar").GetComponent(typeof(UITexture))).mainTexture = (Texture) (Texture2D) Resources.Load("fail_pic", typeof(Texture2D));
+				((UITexture) GameObject.Find(pnlPlayer.name + "/imgAvatar").GetComponent(typeof(UITexture))).mainTexture = (Texture) (Texture2D) Resources.Load("fail_pic", typeof(Texture2D));
 			}
 			material.SetTexture("_Mask", mask);
 			((UITexture) GameObject.Find(pnlPlayer.name + "/imgAvatar").GetComponent(typeof(UITexture))).material = material;
