@@ -1,0 +1,82 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Plays the game as the start does: levels from the level table, frames, taps, and a fresh game
+// server stand-in on loopback for each test, with the host map pointing the game's addresses at it.
+public abstract class Game : IDisposable
+{
+	private static GameServer server;
+	protected readonly string state = Path.Combine(Path.GetTempPath(), "poker-test-" + Guid.NewGuid().ToString("N"));
+	protected readonly StringWriter log = new StringWriter();
+	private readonly TextWriter console = Console.Out;
+
+	static Game() { Levels.Register(); }
+
+	protected Game()
+	{
+		server?.Stop();
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		server = GameServer.Start(port, state);
+		string address = "127.0.0.1:" + port;
+		Environment.SetEnvironmentVariable("WWW_HOST_MAP", "gameserver.example=" + address + ",graph.facebook.com=" + address + ",translate.google.com=" + address);
+		PlayerPrefs.DeleteAll();
+		Console.SetOut(log);
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		server.Stop();
+		Directory.Delete(state, true);
+	}
+
+	protected void StopServer() { server.Stop(); }
+
+	protected static void Load(string level)
+	{
+		Application.LoadLevel(level);
+		Host.Frame();
+	}
+
+	/// <summary>Runs frames until the condition holds; fails after the seconds.</summary>
+	protected static void Until(Func<bool> condition, double seconds = 10)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!condition()) {
+			Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out");
+			Host.Frame();
+			Thread.Sleep(5);
+		}
+	}
+
+	protected static void Run(double seconds)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		Until(() => clock.Elapsed.TotalSeconds >= seconds, seconds + 1);
+	}
+
+	protected static void Tap(string name) { Assert.True(UICamera.Tap(GameObject.Find(name)), name + " takes no tap"); }
+
+	protected static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+
+	protected static string Text(string name) { return Get<UILabel>(name).text; }
+
+	protected static bool Loaded(string level) { return Application.loadedLevelName == level; }
+
+	protected string Log { get { return log.ToString(); } }
+
+	protected string Moves { get { return File.Exists(Path.Combine(state, "moves.log")) ? File.ReadAllText(Path.Combine(state, "moves.log")) : string.Empty; } }
+
+	protected void Write(string file, string json) { File.WriteAllText(Path.Combine(state, file), json); }
+}
