@@ -22,6 +22,13 @@ public abstract class Game : IDisposable
 
 	protected Game()
 	{
+		StartServer();
+		PlayerPrefs.DeleteAll();
+		Console.SetOut(log);
+	}
+
+	protected void StartServer()
+	{
 		server?.Stop();
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
@@ -30,8 +37,6 @@ public abstract class Game : IDisposable
 		server = GameServer.Start(port, state);
 		string address = "127.0.0.1:" + port;
 		Environment.SetEnvironmentVariable("WWW_HOST_MAP", "gameserver.example=" + address + ",graph.facebook.com=" + address + ",translate.google.com=" + address);
-		PlayerPrefs.DeleteAll();
-		Console.SetOut(log);
 	}
 
 	public void Dispose()
@@ -43,9 +48,23 @@ public abstract class Game : IDisposable
 
 	protected void StopServer() { server.Stop(); }
 
+	/// <summary>The prefs that Hilo's sign-in leaves for the other levels.</summary>
+	protected static void SignedIn()
+	{
+		PlayerPrefs.SetString("server", "https://gameserver.example/api2.5/");
+		PlayerPrefs.SetString("key", "YOUR_API_KEY");
+		PlayerPrefs.SetString("playerName", "player1");
+		PlayerPrefs.SetString("playerBank", "10,000");
+		PlayerPrefs.SetString("playerBankAmount", "10000");
+		PlayerPrefs.SetString("playerRank", "Rookie");
+		PlayerPrefs.SetString("playerAvatar", "avatar1.jpg");
+		PlayerPrefs.SetString("loadVocab", "Shuffling the deck...");
+	}
+
 	protected static void Load(string level)
 	{
 		Application.LoadLevel(level);
+		Host.Frame();
 		Host.Frame();
 	}
 
@@ -54,7 +73,7 @@ public abstract class Game : IDisposable
 	{
 		Stopwatch clock = Stopwatch.StartNew();
 		while (!condition()) {
-			Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out");
+			Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out in " + Application.loadedLevelName);
 			Host.Frame();
 			Thread.Sleep(5);
 		}
@@ -79,4 +98,6 @@ public abstract class Game : IDisposable
 	protected string Moves { get { return File.Exists(Path.Combine(state, "moves.log")) ? File.ReadAllText(Path.Combine(state, "moves.log")) : string.Empty; } }
 
 	protected void Write(string file, string json) { File.WriteAllText(Path.Combine(state, file), json); }
+
+	protected string Read(string file) { return File.ReadAllText(Path.Combine(state, file)); }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Facebook SDK: sign-in is not rebuilt. Login signs in a stand-in user whose id and
-// token it makes up; an app request is printed.
+// token it makes up, and answers at the next frame, as a login dialog would; an app request is printed.
 using System;
 using UnityEngine;
 
@@ -20,7 +20,7 @@ public static class FB
 		AccessToken = Guid.NewGuid().ToString("N");
 		IsLoggedIn = true;
 		Debug.Log("FB.Login " + scope + " => " + UserId);
-		callback?.Invoke();
+		Host.nextFrame.Add(() => callback?.Invoke());
 	}
 
 	public static void Logout()

@@ -270,6 +270,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> roots = new List<GameObject>();
 		private static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		private static readonly List<MonoBehaviour> starting = new List<MonoBehaviour>();
+		internal static readonly List<Action> nextFrame = new List<Action>();
 		private static readonly List<KeyValuePair<double, Object>> destroying = new List<KeyValuePair<double, Object>>();
 		private static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 		internal static string nextLevel;
@@ -285,6 +286,9 @@ namespace UnityEngine
 			double now = clock.Elapsed.TotalSeconds;
 			deltaTime = (float)(now - time);
 			time = now;
+			List<Action> answers = nextFrame.ToList();
+			nextFrame.Clear();
+			answers.ForEach(answer => answer());
 			List<MonoBehaviour> asleep = new List<MonoBehaviour>();
 			while (starting.Count > 0) {
 				List<MonoBehaviour> batch = starting.ToList();
