@@ -105,7 +105,7 @@ public static class Program
 			var values = c.GetType().GetMembers(BindingFlags.Public | BindingFlags.Instance)
 				.Where(m => m.DeclaringType.Namespace != "UnityEngine" || m.Name == "enabled")
 				.Select(m => new { m.Name, Value = m is FieldInfo ? ((FieldInfo)m).GetValue(c) : m is PropertyInfo && ((PropertyInfo)m).GetIndexParameters().Length == 0 ? ((PropertyInfo)m).GetValue(c) : null })
-				.Where(v => v.Value is string || v.Value is bool || v.Value is float || v.Value is int);
+				.Where(v => v.Value is string || v.Value is bool || v.Value is float || v.Value is int || v.Value is UnityEngine.Object);
 			Console.WriteLine("  " + c.GetType().Name + " " + string.Join(" ", values.Select(v => v.Name + "=" + Convert.ToString(v.Value, CultureInfo.InvariantCulture))));
 		}
 	}

@@ -250,109 +250,87 @@ public abstract class UITweener : MonoBehaviour
 	}
 }
 
-public class TweenAlpha : UITweener
+/// <summary>A tween of one kind of value, from where the value stands to the target.</summary>
+public abstract class UITweener<T> : UITweener
 {
-	public float from, to;
+	public T from, to;
 
-	protected override void Sample(float factor) { rect.alpha = from + (to - from) * factor; }
+	protected abstract T value { get; set; }
 
-	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
+	protected abstract T Blend(float factor);
+
+	protected override void Sample(float factor) { value = Blend(factor); }
+
+	protected static TTween Begin<TTween>(GameObject go, float duration, T target) where TTween : UITweener<T>
 	{
-		TweenAlpha tween = Prepare<TweenAlpha>(go, duration);
-		tween.from = tween.rect.alpha;
-		tween.to = alpha;
+		TTween tween = Prepare<TTween>(go, duration);
+		tween.from = tween.value;
+		tween.to = target;
 		return Launch(tween);
 	}
 }
 
-public class TweenPosition : UITweener
+public class TweenAlpha : UITweener<float>
 {
-	public Vector3 from, to;
+	protected override float value { get { return rect.alpha; } set { rect.alpha = value; } }
 
-	protected override void Sample(float factor) { transform.localPosition = Vector3.Lerp(from, to, factor); }
+	protected override float Blend(float factor) { return from + (to - from) * factor; }
 
-	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
-	{
-		TweenPosition tween = Prepare<TweenPosition>(go, duration);
-		tween.from = go.transform.localPosition;
-		tween.to = pos;
-		return Launch(tween);
-	}
+	public static TweenAlpha Begin(GameObject go, float duration, float alpha) { return Begin<TweenAlpha>(go, duration, alpha); }
 }
 
-public class TweenScale : UITweener
+public class TweenPosition : UITweener<Vector3>
 {
-	public Vector3 from, to;
+	protected override Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
 
-	protected override void Sample(float factor) { transform.localScale = Vector3.Lerp(from, to, factor); }
+	protected override Vector3 Blend(float factor) { return Vector3.Lerp(from, to, factor); }
 
-	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
-	{
-		TweenScale tween = Prepare<TweenScale>(go, duration);
-		tween.from = go.transform.localScale;
-		tween.to = scale;
-		return Launch(tween);
-	}
+	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos) { return Begin<TweenPosition>(go, duration, pos); }
 }
 
-public class TweenRotation : UITweener
+public class TweenScale : UITweener<Vector3>
 {
-	public Quaternion from, to;
+	protected override Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
 
-	protected override void Sample(float factor) { transform.localRotation = Quaternion.Lerp(from, to, factor); }
+	protected override Vector3 Blend(float factor) { return Vector3.Lerp(from, to, factor); }
 
-	public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
-	{
-		TweenRotation tween = Prepare<TweenRotation>(go, duration);
-		tween.from = go.transform.localRotation;
-		tween.to = rot;
-		return Launch(tween);
-	}
+	public static TweenScale Begin(GameObject go, float duration, Vector3 scale) { return Begin<TweenScale>(go, duration, scale); }
 }
 
-public class TweenHeight : UITweener
+public class TweenRotation : UITweener<Quaternion>
 {
-	public int from, to;
+	protected override Quaternion value { get { return transform.localRotation; } set { transform.localRotation = value; } }
 
-	protected override void Sample(float factor) { GetComponent<UIWidget>().height = (int)Math.Round(from + (to - from) * factor); }
+	protected override Quaternion Blend(float factor) { return Quaternion.Lerp(from, to, factor); }
 
-	public static TweenHeight Begin(UIWidget widget, float duration, int height)
-	{
-		TweenHeight tween = Prepare<TweenHeight>(widget.gameObject, duration);
-		tween.from = widget.height;
-		tween.to = height;
-		return Launch(tween);
-	}
+	public static TweenRotation Begin(GameObject go, float duration, Quaternion rot) { return Begin<TweenRotation>(go, duration, rot); }
 }
 
-public class TweenWidth : UITweener
+public class TweenHeight : UITweener<int>
 {
-	public int from, to;
+	protected override int value { get { return GetComponent<UIWidget>().height; } set { GetComponent<UIWidget>().height = value; } }
 
-	protected override void Sample(float factor) { GetComponent<UIWidget>().width = (int)Math.Round(from + (to - from) * factor); }
+	protected override int Blend(float factor) { return (int)Math.Round(from + (to - from) * factor); }
 
-	public static TweenWidth Begin(UIWidget widget, float duration, int width)
-	{
-		TweenWidth tween = Prepare<TweenWidth>(widget.gameObject, duration);
-		tween.from = widget.width;
-		tween.to = width;
-		return Launch(tween);
-	}
+	public static TweenHeight Begin(UIWidget widget, float duration, int height) { return Begin<TweenHeight>(widget.gameObject, duration, height); }
 }
 
-public class TweenColor : UITweener
+public class TweenWidth : UITweener<int>
 {
-	public Color from = Color.white, to = Color.white;
+	protected override int value { get { return GetComponent<UIWidget>().width; } set { GetComponent<UIWidget>().width = value; } }
 
-	protected override void Sample(float factor) { GetComponent<UIWidget>().color = Color.Lerp(from, to, factor); }
+	protected override int Blend(float factor) { return (int)Math.Round(from + (to - from) * factor); }
 
-	public static TweenColor Begin(GameObject go, float duration, Color color)
-	{
-		TweenColor tween = Prepare<TweenColor>(go, duration);
-		tween.from = tween.GetComponent<UIWidget>().color;
-		tween.to = color;
-		return Launch(tween);
-	}
+	public static TweenWidth Begin(UIWidget widget, float duration, int width) { return Begin<TweenWidth>(widget.gameObject, duration, width); }
+}
+
+public class TweenColor : UITweener<Color>
+{
+	protected override Color value { get { return GetComponent<UIWidget>().color; } set { GetComponent<UIWidget>().color = value; } }
+
+	protected override Color Blend(float factor) { return Color.Lerp(from, to, factor); }
+
+	public static TweenColor Begin(GameObject go, float duration, Color color) { return Begin<TweenColor>(go, duration, color); }
 }
 
 public class NGUITools
