@@ -9,6 +9,18 @@ using UnityEngine;
 public abstract class UIRect : MonoBehaviour
 {
 	public float alpha = 1f;
+	internal bool placeholder;
+
+	/// <summary>A widget that a tween added before the scene's own one was asked for gives way to it.</summary>
+	public virtual void Awake()
+	{
+		UIRect stand = (UIRect)gameObject.GetComponents(typeof(UIRect)).FirstOrDefault(r => ((UIRect)r).placeholder && r != this);
+		if (stand != null) {
+			alpha = stand.alpha;
+			gameObject.components.Remove(stand);
+			stand.destroyed = true;
+		}
+	}
 }
 
 public class UIWidget : UIRect
@@ -245,7 +257,11 @@ public abstract class UITweener : MonoBehaviour
 	{
 		get {
 			UIRect found;
-			return gameObject.TryGetComponent(out found) ? found : gameObject.AddComponent<UIWidget>();
+			if (!gameObject.TryGetComponent(out found)) {
+				found = gameObject.AddComponent<UIWidget>();
+				found.placeholder = true;
+			}
+			return found;
 		}
 	}
 }
