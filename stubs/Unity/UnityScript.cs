@@ -26,16 +26,6 @@ namespace Boo.Lang.Runtime
 
 		public static string op_Addition(string lhs, object rhs) { return lhs + rhs; }
 
-		public static string op_Addition(object lhs, string rhs) { return lhs + rhs; }
-
-		/// <summary>Joins text when either side is text, else adds numbers.</summary>
-		public static object op_Addition(object lhs, object rhs)
-		{
-			if (lhs is string || rhs is string) {
-				return string.Concat(lhs, rhs);
-			}
-			return Convert.ToDouble(lhs) + Convert.ToDouble(rhs);
-		}
 
 		/// <summary>False for null, false, "" and 0.</summary>
 		public static bool ToBool(object value)
