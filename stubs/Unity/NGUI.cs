@@ -235,7 +235,7 @@ public abstract class UITweener : MonoBehaviour
 	protected static T Prepare<T>(GameObject go, float duration) where T : UITweener
 	{
 		T tween = go.GetComponent<T>();
-		tween.enabled = false;
+		tween.elapsed = -1f;
 		tween.delay = 0f;
 		tween.duration = duration;
 		tween.onFinished.Clear();
