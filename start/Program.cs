@@ -30,7 +30,8 @@ public static class Program
 		string next;
 		while (true) {
 			Host.Frame();
-			while (clock.Elapsed.TotalSeconds >= resumeAt && lines.TryTake(out next)) {
+			// One line a frame, once the level's scripts have started, as the engine takes taps.
+			if (Host.Started && clock.Elapsed.TotalSeconds >= resumeAt && lines.TryTake(out next)) {
 				string[] words = next.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 				if (words.Length == 0) {
 					continue;

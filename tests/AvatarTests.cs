@@ -16,6 +16,16 @@ public class AvatarTests : Game
 	}
 
 	[Fact]
+	public void AFailedPreviewShowsFailPicThroughItsMaterial()
+	{
+		SignedIn();
+		StopServer();
+		Load("Avatar");
+		Until(() => Get<UITexture>("btnAvatar3/imgAvatar").material?.mainTexture?.name == "fail_pic");
+		Assert.Null(Get<UITexture>("btnAvatar3/imgAvatar").mainTexture);
+	}
+
+	[Fact]
 	public void APresetIsSavedAndProfileLoads()
 	{
 		SignedIn();

@@ -81,9 +81,12 @@ public class PokerTests : Game
 	{
 		Join("names2=ann;avat2=avatar2.jpg;dealertxt=Dealing");
 		Until(() => Get<UITexture>("pnlPlayer2/imgAvatar").mainTexture?.name.EndsWith("avatars/avatar2.jpg") == true);
-		Table("names2=ann;avat2=avatar2.jpg;names5=bob;avat5=avatar5.jpg;dealertxt=Dealing");
+		Table("names2=ann;avat2=avatar2.jpg;names5=bob;avat5=avatar5.jpg;names7=cy;avat7=;dealertxt=Dealing");
 		Until(() => Get<UITexture>("pnlPlayer5/imgAvatar").mainTexture?.name.EndsWith("avatars/avatar5.jpg") == true);
+		Until(() => Get<UITexture>("pnlPlayer7/imgAvatar").material != null);
+		Assert.Equal("fail_pic", Get<UITexture>("pnlPlayer7/imgAvatar").mainTexture.name);
 		Assert.EndsWith("avatars/avatar2.jpg", Get<UITexture>("pnlPlayer2/imgAvatar").mainTexture.name);
+		Assert.EndsWith("avatars/avatar5.jpg", Get<UITexture>("pnlPlayer5/imgAvatar").material.mainTexture.name);
 	}
 
 	[Fact]

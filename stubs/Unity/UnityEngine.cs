@@ -274,10 +274,14 @@ namespace UnityEngine
 		private static readonly List<KeyValuePair<double, Object>> destroying = new List<KeyValuePair<double, Object>>();
 		private static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 		internal static string nextLevel;
+		private static bool levelStarted;
 		internal static double time;
 		internal static float deltaTime;
 
 		public static void Register(string level, params Type[] scripts) { levels[level] = scripts; }
+
+		/// <summary>True once the loaded level's scripts have had their Start and no other level is asked for.</summary>
+		public static bool Started { get { return levelStarted && nextLevel == null; } }
 
 		/// <summary>One frame: Start for new components, Update for enabled ones on active objects,
 		/// then the coroutines that are ready, then what the frame destroyed and the level it loads.</summary>
@@ -305,6 +309,7 @@ namespace UnityEngine
 				}
 			}
 			starting.AddRange(asleep);
+			levelStarted = true;
 			foreach (Behaviour behaviour in All().Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<MonoBehaviour>().ToList()) {
 				if (behaviour.enabled && !behaviour.destroyed) {
 					Call(behaviour, "Update");
@@ -343,6 +348,7 @@ namespace UnityEngine
 			starting.Clear();
 			destroying.Clear();
 			Application.loadedLevelName = level;
+			levelStarted = false;
 			Debug.Log("Loading level " + level);
 			GameObject scene = new GameObject(level);
 			foreach (Type script in levels[level]) {
@@ -647,8 +653,8 @@ namespace UnityEngine
 
 	public class Shader : Object
 	{
-		/// <summary>No renderer here, so no shader is found.</summary>
-		public static Shader Find(string name) { return null; }
+		/// <summary>No renderer here: every name finds a stand-in shader that draws nothing.</summary>
+		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public class Material : Object
@@ -660,6 +666,8 @@ namespace UnityEngine
 		public Texture mainTexture { get { return textures.GetValueOrDefault("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
 		public void SetTexture(string property, Texture texture) { textures[property] = texture; }
+
+		public override string ToString() { return "Material(" + string.Join(", ", textures.Select(t => t.Key + "=" + t.Value)) + ")"; }
 	}
 
 	public struct Vector3
