@@ -290,6 +290,7 @@ namespace UnityEngine
 			double now = clock.Elapsed.TotalSeconds;
 			deltaTime = (float)(now - time);
 			time = now;
+			List<Coroutine> running = coroutines.ToList();
 			List<Action> answers = nextFrame.ToList();
 			nextFrame.Clear();
 			answers.ForEach(answer => answer());
@@ -315,7 +316,7 @@ namespace UnityEngine
 					Call(behaviour, "Update");
 				}
 			}
-			foreach (Coroutine co in coroutines.ToList()) {
+			foreach (Coroutine co in running) {
 				if (co.owner.destroyed || co.owner.gameObject.destroyed) {
 					co.done = true;
 				}
