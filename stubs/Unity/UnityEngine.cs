@@ -284,7 +284,7 @@ namespace UnityEngine
 		public static bool Started { get { return levelStarted && nextLevel == null; } }
 
 		/// <summary>One frame: Start for new components, Update for enabled ones on active objects,
-		/// then the coroutines that are ready, then what the frame destroyed and the level it loads.</summary>
+		/// then the coroutines that ran before this frame and are ready, then what the frame destroyed and the level it loads.</summary>
 		public static void Frame()
 		{
 			double now = clock.Elapsed.TotalSeconds;
