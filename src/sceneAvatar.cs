@@ -63,6 +63,12 @@ public class sceneAvatar : MonoBehaviour
 	{
 	}
 
+	public virtual void OnDestroy()
+	{
+		// Once this screen is gone, a later login callback has no screen to reach.
+		engineFB.OnLoggedIn = null;
+	}
+
 	/// <summary>
 	/// Slot 0 sends the marker "0" rather than a file name, so the server stores the social photo.
 	/// </summary>
@@ -132,9 +138,8 @@ public class sceneAvatar : MonoBehaviour
 		string[] phrases = vocab.Split(new char[] { ","[0] });
 		((UILabel)GameObject.Find("pnlNotify/lblText").GetComponent(typeof(UILabel))).text = phrases[Random.Range(0, phrases.Length)];
 		TweenAlpha.Begin(GameObject.Find("pnlNotify"), 0.3f, 1f);
-		// Query values are appended unescaped, so a name with '&' or spaces changes the request.
 		// fbId stays empty unless a login callback has set it.
-		yield return base.StartCoroutine_Auto(this.poker.api("profile.php?username=" + PlayerPrefs.GetString("playerName") + "&avatar=" + avatar + "&facebookId=" + this.fbId));
+		yield return base.StartCoroutine_Auto(this.poker.api("profile.php?username=" + WWW.EscapeURL(PlayerPrefs.GetString("playerName")) + "&avatar=" + avatar + "&facebookId=" + this.fbId));
 		// The response body is ignored; any finished request returns to the Profile scene.
 		this.OnResponse(this.poker.data);
 	}
@@ -182,7 +187,7 @@ public class sceneAvatar : MonoBehaviour
 		// A failed download leaves tex null, and the masked material then falls back to the
 		// "fail_pic" resource.
 		try {
-			tex = www.texture;
+			tex = www.error == null ? www.texture : null;
 		}
 		catch (System.Exception) {
 			Debug.Log("Failed to load image");

@@ -30,8 +30,8 @@ public class sceneForgot : MonoBehaviour
 		string email = ((UIInput)GameObject.Find("txtCreateEmail").GetComponent(typeof(UIInput))).value;
 		Debug.Log(email);
 		this.poker = new Poker();
-		// The e-mail goes into the query unescaped; an empty field still sends a request.
-		yield return base.StartCoroutine_Auto(this.poker.api("forgot.php?email=" + email));
+		// An empty field still sends a request.
+		yield return base.StartCoroutine_Auto(this.poker.api("forgot.php?email=" + WWW.EscapeURL(email)));
 		this.OnRequestFinished(this.poker.data);
 	}
 
@@ -45,10 +45,10 @@ public class sceneForgot : MonoBehaviour
 		Debug.Log(RuntimeServices.op_Addition("Response: ", response.ToString()));
 		// A null or false response is skipped silently and the label keeps its text.
 		if (RuntimeServices.ToBool(response)) {
-			JsonData jsondata = (JsonData)JsonMapper.ToObject(response.ToString());
-			// A response without response.error throws, which is swallowed so the label stays
-			// unchanged.
+			// A reply that is not JSON or has no response.error throws, which is swallowed so the
+			// label stays unchanged.
 			try {
+				JsonData jsondata = (JsonData)JsonMapper.ToObject(response.ToString());
 				Debug.Log("Login Response Try");
 				((UILabel)GameObject.Find("lblNotify").GetComponent(typeof(UILabel))).text = ((JsonData)jsondata["response"]["error"]).ToString();
 			}

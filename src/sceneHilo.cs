@@ -53,8 +53,8 @@ public class sceneHilo : MonoBehaviour
 		if (RuntimeServices.ToBool(response)) {
 			((UIProgressBar)GameObject.Find("prgBar").GetComponent(typeof(UIProgressBar))).value = 0.8f;
 			Debug.Log(response.ToString());
-			JsonData jsondata = (JsonData)JsonMapper.ToObject(response.ToString());
 			try {
+				JsonData jsondata = (JsonData)JsonMapper.ToObject(response.ToString());
 				((UIProgressBar)GameObject.Find("prgBar").GetComponent(typeof(UIProgressBar))).value = 0.9f;
 				((UIProgressBar)GameObject.Find("prgBar").GetComponent(typeof(UIProgressBar))).value = 1f;
 				// "NOUSER" means no account is bound; the stored name is cleared so Login starts

@@ -251,7 +251,7 @@ public class sceneHome : MonoBehaviour
 		yield return www;
 		try
 		{
-			tex = www.texture;
+			tex = www.error == null ? www.texture : null;
 		}
 		catch (Exception)
 		{
@@ -405,7 +405,7 @@ public class sceneHome : MonoBehaviour
 	{
 		csEngineFB.logout();
 		Poker poker = new Poker();
-		yield return StartCoroutine(poker.api("login.php?&usr=" + PlayerPrefs.GetString("playerName") + "&action=logout"));
+		yield return StartCoroutine(poker.api("login.php?&usr=" + WWW.EscapeURL(PlayerPrefs.GetString("playerName")) + "&action=logout"));
 		Application.LoadLevel("Login");
 	}
 
@@ -477,9 +477,9 @@ public class sceneHome : MonoBehaviour
 		if (RuntimeServices.ToBool(response))
 		{
 			Debug.Log(response.ToString());
-			JsonData jsonData = JsonMapper.ToObject(response.ToString());
 			try
 			{
+				JsonData jsonData = JsonMapper.ToObject(response.ToString());
 				if (jsonData["response"]["gameID"].ToString() != string.Empty)
 				{
 					PlayerPrefs.SetString("gameID", jsonData["response"]["gameID"].ToString());
@@ -496,6 +496,9 @@ public class sceneHome : MonoBehaviour
 			}
 			catch (Exception ex)
 			{
+				UILabel component = GameObject.Find("pnlNotify/lblText").GetComponent<UILabel>();
+				component.text = "hmm...";
+				TweenAlpha.Begin(GameObject.Find("pnlNotify"), 0.5f, 0f);
 				Debug.Log("Err " + ex.Message);
 				Debug.Log(response.ToString());
 			}
@@ -551,7 +554,7 @@ public class sceneHome : MonoBehaviour
 
 	public virtual IEnumerator getUser()
 	{
-		yield return StartCoroutine(poker.api("profile.php?username=" + PlayerPrefs.GetString("playerName")));
+		yield return StartCoroutine(poker.api("profile.php?username=" + WWW.EscapeURL(PlayerPrefs.GetString("playerName"))));
 		OnResponse(poker.data);
 	}
 
@@ -560,9 +563,9 @@ public class sceneHome : MonoBehaviour
 		if (RuntimeServices.ToBool(response))
 		{
 			Debug.Log(response.ToString());
-			JsonData jsonData = JsonMapper.ToObject(response.ToString());
 			try
 			{
+				JsonData jsonData = JsonMapper.ToObject(response.ToString());
 				PlayerPrefs.SetString("playerName", jsonData["response"]["playerName"].ToString());
 				PlayerPrefs.SetString("playerBank", jsonData["response"]["playerBank"].ToString());
 				PlayerPrefs.SetString("playerBankAmount", jsonData["response"]["playerBankAmount"].ToString());

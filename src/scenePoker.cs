@@ -466,23 +466,23 @@ public class scenePoker : MonoBehaviour
 			((UIPanel) GameObject.Find("pnlTable").GetComponent(typeof(UIPanel))).SetRect(-612f, ((float) (-250)), 1224f, ((float) 650));
 			TweenScale.Begin(GameObject.Find("pnlTable"), 0f, new Vector3(0.8f, 0.8f, 0.8f));
 		}
-		UIEventListener.Get(GameObject.Find("btnCancel")).onPress = (go, state) => btnCancelBack();
-		UIEventListener.Get(GameObject.Find("btnCancelBack")).onPress = (go, state) => btnCancelBack();
-		UIEventListener.Get(GameObject.Find("btnBack")).onPress = (go, state) => btnBack();
-		UIEventListener.Get(GameObject.Find("btnBackNow")).onPress = (go, state) => btnBackNow();
-		UIEventListener.Get(GameObject.Find("btnStandUp")).onPress = (go, state) => btnStandUp();
-		UIEventListener.Get(GameObject.Find("btnAllinFold")).onPress = (go, state) => btnFold();
-		UIEventListener.Get(GameObject.Find("btnCheckFold")).onPress = (go, state) => btnFold();
-		UIEventListener.Get(GameObject.Find("btnCallFold")).onPress = (go, state) => btnFold();
-		UIEventListener.Get(GameObject.Find("btnCheck")).onPress = (go, state) => btnCheck();
-		UIEventListener.Get(GameObject.Find("btnAllin")).onPress = (go, state) => btnAllin();
-		UIEventListener.Get(GameObject.Find("btnCallAllin")).onPress = (go, state) => btnAllin();
-		UIEventListener.Get(GameObject.Find("btnBet")).onPress = (go, state) => btnBet();
-		UIEventListener.Get(GameObject.Find("btnCheckAllin")).onPress = (go, state) => btnAllin();
-		UIEventListener.Get(GameObject.Find("btnCall")).onPress = (go, state) => btnCall();
-		UIEventListener.Get(GameObject.Find("btnRaise")).onPress = (go, state) => btnRaise();
-		UIEventListener.Get(GameObject.Find("btnBetCancel")).onPress = (go, state) => btnBetCancel();
-		UIEventListener.Get(GameObject.Find("btnBetConfirm")).onPress = (go, state) => btnBetConfirm();
+		UIEventListener.Get(GameObject.Find("btnCancel")).onPress = (go, state) => { if (state) btnCancelBack(); };
+		UIEventListener.Get(GameObject.Find("btnCancelBack")).onPress = (go, state) => { if (state) btnCancelBack(); };
+		UIEventListener.Get(GameObject.Find("btnBack")).onPress = (go, state) => { if (state) btnBack(); };
+		UIEventListener.Get(GameObject.Find("btnBackNow")).onPress = (go, state) => { if (state) btnBackNow(); };
+		UIEventListener.Get(GameObject.Find("btnStandUp")).onPress = (go, state) => { if (state) btnStandUp(); };
+		UIEventListener.Get(GameObject.Find("btnAllinFold")).onPress = (go, state) => { if (state) btnFold(); };
+		UIEventListener.Get(GameObject.Find("btnCheckFold")).onPress = (go, state) => { if (state) btnFold(); };
+		UIEventListener.Get(GameObject.Find("btnCallFold")).onPress = (go, state) => { if (state) btnFold(); };
+		UIEventListener.Get(GameObject.Find("btnCheck")).onPress = (go, state) => { if (state) btnCheck(); };
+		UIEventListener.Get(GameObject.Find("btnAllin")).onPress = (go, state) => { if (state) btnAllin(); };
+		UIEventListener.Get(GameObject.Find("btnCallAllin")).onPress = (go, state) => { if (state) btnAllin(); };
+		UIEventListener.Get(GameObject.Find("btnBet")).onPress = (go, state) => { if (state) btnBet(); };
+		UIEventListener.Get(GameObject.Find("btnCheckAllin")).onPress = (go, state) => { if (state) btnAllin(); };
+		UIEventListener.Get(GameObject.Find("btnCall")).onPress = (go, state) => { if (state) btnCall(); };
+		UIEventListener.Get(GameObject.Find("btnRaise")).onPress = (go, state) => { if (state) btnRaise(); };
+		UIEventListener.Get(GameObject.Find("btnBetCancel")).onPress = (go, state) => { if (state) btnBetCancel(); };
+		UIEventListener.Get(GameObject.Find("btnBetConfirm")).onPress = (go, state) => { if (state) btnBetConfirm(); };
 		UIEventListener.Get(GameObject.Find("btnSit0")).onClick = go => btnSit0();
 		UIEventListener.Get(GameObject.Find("btnSit1")).onClick = go => btnSit1();
 		UIEventListener.Get(GameObject.Find("btnSit2")).onClick = go => btnSit2();
@@ -724,9 +724,9 @@ public class scenePoker : MonoBehaviour
 	{
 		if (RuntimeServices.ToBool(response))
 		{
-			JsonData itemData = JsonMapper.ToObject(response.ToString());
 			try
 			{
+				JsonData itemData = JsonMapper.ToObject(response.ToString());
 				if (itemData["response"]["sitout"].ToString() == "sitout")
 				{
 					((UILabel) GameObject.Find("pnlNotify/lblText").GetComponent(typeof(UILabel))).text = itemData["response"]["message"].ToString();
@@ -773,9 +773,9 @@ public class scenePoker : MonoBehaviour
 	{
 		if (RuntimeServices.ToBool(response))
 		{
-			JsonData itemData = JsonMapper.ToObject(response.ToString());
 			try
 			{
+				JsonData itemData = JsonMapper.ToObject(response.ToString());
 				if (RuntimeServices.EqualityOperator(gameID, 0))
 				{
 					TweenAlpha.Begin(GameObject.Find("pnlNotify"), 0.3f, 0f);
@@ -1890,7 +1890,7 @@ public class scenePoker : MonoBehaviour
 		yield return www;
 		try
 		{
-			tex = www.texture;
+			tex = www.error == null ? www.texture : null;
 		}
 		catch (Exception)
 		{
@@ -1915,6 +1915,10 @@ public class scenePoker : MonoBehaviour
 				((UITexture) GameObject.Find(pnlPlayer.name + "/imgAvatar").GetComponent(typeof(UITexture))).mainTexture = (Texture) (Texture2D) Resources.Load("fail_pic", typeof(Texture2D));
 			}
 			material.SetTexture("_Mask", mask);
+			if (((UITexture) GameObject.Find(pnlPlayer.name + "/imgAvatar").GetComponent(typeof(UITexture))).material != null)
+			{
+				Destroy(((UITexture) GameObject.Find(pnlPlayer.name + "/imgAvatar").GetComponent(typeof(UITexture))).material);
+			}
 			((UITexture) GameObject.Find(pnlPlayer.name + "/imgAvatar").GetComponent(typeof(UITexture))).material = material;
 		}
 		yield break;

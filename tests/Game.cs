@@ -14,6 +14,8 @@ using Xunit;
 public abstract class Game : IDisposable
 {
 	private static GameServer server;
+	private static HttpListener page;
+	private static int port;
 	protected readonly string state = Path.Combine(Path.GetTempPath(), "poker-test-" + Guid.NewGuid().ToString("N"));
 	protected readonly StringWriter log = new StringWriter();
 	private readonly TextWriter console = Console.Out;
@@ -30,9 +32,10 @@ public abstract class Game : IDisposable
 	protected void StartServer()
 	{
 		server?.Stop();
+		page?.Close();
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		port = ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
 		server = GameServer.Start(port, state);
 		string address = "127.0.0.1:" + port;
@@ -43,10 +46,33 @@ public abstract class Game : IDisposable
 	{
 		Console.SetOut(console);
 		server.Stop();
+		page?.Close();
 		Directory.Delete(state, true);
 	}
 
 	protected void StopServer() { server.Stop(); }
+
+	/// <summary>In the game server's place, answers every request with this text, as a page that is not JSON.</summary>
+	protected static void ServePage(string text)
+	{
+		server.Stop();
+		page = new HttpListener();
+		page.Prefixes.Add("http://127.0.0.1:" + port + "/");
+		page.Start();
+		HttpListener listener = page;
+		new Thread(() => {
+			try {
+				while (true) {
+					HttpListenerResponse response = listener.GetContext().Response;
+					byte[] body = System.Text.Encoding.UTF8.GetBytes(text);
+					response.OutputStream.Write(body, 0, body.Length);
+					response.Close();
+				}
+			}
+			catch (Exception) {
+			}
+		}) { IsBackground = true }.Start();
+	}
 
 	/// <summary>The prefs that Hilo's sign-in leaves for the other levels.</summary>
 	protected static void SignedIn()

@@ -45,6 +45,15 @@ public class HiloForgotTests : Game
 	}
 
 	[Fact]
+	public void HiloOffersRetryWhenTheReplyIsNotJson()
+	{
+		ServePage("<html><body>Down for maintenance</body></html>");
+		Load("Hilo");
+		Until(() => Get<UIButton>("btnRetry").isEnabled);
+		Assert.Equal(0f, Get<UIProgressBar>("prgBar").value);
+	}
+
+	[Fact]
 	public void HiloBackLoadsTheLastLevel()
 	{
 		StopServer();

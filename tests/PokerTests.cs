@@ -251,6 +251,7 @@ public class PokerTests : Game
 		Tap("btnAllin");
 		Until(() => Moves.Contains("4 allin 1000"));
 		Until(() => !Get<Orbit>("pnlPlayer4/tracker").run);
+		Assert.Equal(new[] { "4 fold 0", "4 check 0", "4 call 10", "4 allin 1000" }, Moves.Split('\n').Where(m => m.StartsWith("4 ")));
 	}
 
 	[Fact]
@@ -325,6 +326,17 @@ public class PokerTests : Game
 		Join("sitout=sitout;message=You were sat out;dealertxt=Dealing", sockets: false);
 		Until(() => Text("pnlNotify/lblText") == "You were sat out");
 		Shown("pnlNotify");
+	}
+
+	[Fact]
+	public void PollingGoesOnThroughRepliesThatAreNotJsonAndShowsTheTableOnceTheServerIsBack()
+	{
+		Join(sockets: false);
+		ServePage("<html><body>Down for maintenance</body></html>");
+		Until(() => Log.Split("ERROR: LitJson.JsonException").Length > 2);
+		Table("tablename=Back again");
+		StartServer();
+		Until(() => Text("lblTableName") == "Back again");
 	}
 
 	[Fact]

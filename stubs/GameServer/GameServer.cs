@@ -94,14 +94,14 @@ public class GameServer
 		catch (Exception) { ctx.Response.Abort(); }
 	}
 
-	// Tolerates empty parts ("?&action=fold") and parts without '='.
+	// Reads '+' as a space, as in a form; tolerates empty parts ("?&action=fold") and parts without '='.
 	static S ParseQuery(string query)
 	{
 		var q = new S();
 		foreach (string part in query.Split('&', StringSplitOptions.RemoveEmptyEntries))
 		{
 			int eq = part.IndexOf('=');
-			q.TryAdd(Uri.UnescapeDataString(eq < 0 ? part : part[..eq]), Uri.UnescapeDataString(eq < 0 ? "" : part[(eq + 1)..]));
+			q.TryAdd(WebUtility.UrlDecode(eq < 0 ? part : part[..eq]), WebUtility.UrlDecode(eq < 0 ? "" : part[(eq + 1)..]));
 		}
 		return q;
 	}

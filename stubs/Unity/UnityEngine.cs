@@ -443,13 +443,18 @@ namespace UnityEngine
 			Component component = obj as Component;
 			if (component != null) {
 				component.destroyed = true;
+				Call(component, "OnDestroy");
 				component.gameObject.components.Remove(component);
 				return;
 			}
-			GameObject go = (GameObject)obj;
+			GameObject go = obj as GameObject;
+			if (go == null) {
+				obj.destroyed = true;
+				return;
+			}
 			foreach (GameObject part in Tree(go).ToList()) {
 				part.destroyed = true;
-				part.components.ForEach(c => c.destroyed = true);
+				part.components.ForEach(c => { c.destroyed = true; Call(c, "OnDestroy"); });
 			}
 			if (go.transform.parent != null) {
 				go.transform.parent.children.Remove(go.transform);
