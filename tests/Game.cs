@@ -60,11 +60,11 @@ public abstract class Game : IDisposable
 		page.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		page.Start();
 		HttpListener listener = page;
+		byte[] body = System.Text.Encoding.UTF8.GetBytes(text);
 		new Thread(() => {
 			try {
 				while (true) {
 					HttpListenerResponse response = listener.GetContext().Response;
-					byte[] body = System.Text.Encoding.UTF8.GetBytes(text);
 					response.OutputStream.Write(body, 0, body.Length);
 					response.Close();
 				}

@@ -115,7 +115,7 @@ public class GameServer
 		}
 		if (path.EndsWith("translate_tts"))
 		{
-			byte[] wav = Speak(G(q, "q").Replace('+', ' '));
+			byte[] wav = Speak(G(q, "q"));
 			(status, type) = wav != null ? (200, "audio/wav") : (500, "text/plain");
 			return wav ?? Encoding.UTF8.GetBytes("speech failed");
 		}
