@@ -15,7 +15,7 @@ public class fireball : MonoBehaviour
 
 	public virtual void Update()
 	{
-		this.transform.Translate(new Vector3((float)0, (float)0, this.fireballSpeed * Time.deltaTime));
+		this.transform.Translate(new Vector3(0f, 0f, this.fireballSpeed * Time.deltaTime));
 	}
 
 	public virtual void OnTriggerEnter(Collider other)
@@ -25,7 +25,7 @@ public class fireball : MonoBehaviour
 		// the spawn position.
 		this.particleTransform = (Transform)UnityEngine.Object.Instantiate(this.explosion, this.transform.position, Quaternion.identity);
 		// The explosion clone removes itself after 1.2 seconds.
-		UnityEngine.Object.Destroy(((Component)this.particleTransform).gameObject, 1.2f);
+		UnityEngine.Object.Destroy(this.particleTransform.gameObject, 1.2f);
 	}
 
 	public virtual void Main()

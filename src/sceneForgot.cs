@@ -48,9 +48,9 @@ public class sceneForgot : MonoBehaviour
 			// A reply that is not JSON or has no response.error throws, which is swallowed so the
 			// label stays unchanged.
 			try {
-				JsonData jsondata = (JsonData)JsonMapper.ToObject(response.ToString());
+				JsonData jsondata = JsonMapper.ToObject(response.ToString());
 				Debug.Log("Login Response Try");
-				((UILabel)GameObject.Find("lblNotify").GetComponent(typeof(UILabel))).text = ((JsonData)jsondata["response"]["error"]).ToString();
+				((UILabel)GameObject.Find("lblNotify").GetComponent(typeof(UILabel))).text = jsondata["response"]["error"].ToString();
 			}
 			catch (System.Exception) {
 			}

@@ -54,26 +54,26 @@ public class sceneHilo : MonoBehaviour
 			((UIProgressBar)GameObject.Find("prgBar").GetComponent(typeof(UIProgressBar))).value = 0.8f;
 			Debug.Log(response.ToString());
 			try {
-				JsonData jsondata = (JsonData)JsonMapper.ToObject(response.ToString());
+				JsonData jsondata = JsonMapper.ToObject(response.ToString());
 				((UIProgressBar)GameObject.Find("prgBar").GetComponent(typeof(UIProgressBar))).value = 0.9f;
 				((UIProgressBar)GameObject.Find("prgBar").GetComponent(typeof(UIProgressBar))).value = 1f;
 				// "NOUSER" means no account is bound; the stored name is cleared so Login starts
 				// fresh.
-				if (((JsonData)jsondata["response"]["playerName"]).ToString() == "NOUSER") {
+				if (jsondata["response"]["playerName"].ToString() == "NOUSER") {
 					PlayerPrefs.SetString("playerName", string.Empty);
 					Application.LoadLevel("Login");
 				}
 				else {
 					// All six fields must exist; any missing one throws after earlier prefs were
 					// already written, leaving a partial update.
-					PlayerPrefs.SetString("playerName", ((JsonData)jsondata["response"]["playerName"]).ToString());
-					PlayerPrefs.SetString("playerBank", ((JsonData)jsondata["response"]["playerBank"]).ToString());
-					PlayerPrefs.SetString("playerBankAmount", ((JsonData)jsondata["response"]["playerBankAmount"]).ToString());
-					PlayerPrefs.SetString("playerRank", ((JsonData)jsondata["response"]["playerRank"]).ToString());
-					PlayerPrefs.SetString("playerAvatar", ((JsonData)jsondata["response"]["playerAvatar"]).ToString());
+					PlayerPrefs.SetString("playerName", jsondata["response"]["playerName"].ToString());
+					PlayerPrefs.SetString("playerBank", jsondata["response"]["playerBank"].ToString());
+					PlayerPrefs.SetString("playerBankAmount", jsondata["response"]["playerBankAmount"].ToString());
+					PlayerPrefs.SetString("playerRank", jsondata["response"]["playerRank"].ToString());
+					PlayerPrefs.SetString("playerAvatar", jsondata["response"]["playerAvatar"].ToString());
 					// loadVocab feeds the random notice text on the avatar screen.
-					PlayerPrefs.SetString("loadVocab", ((JsonData)jsondata["response"]["loadVocab"]).ToString());
-					Debug.Log(RuntimeServices.op_Addition("Response: ", ((JsonData)jsondata["response"]["playerAvatar"]).ToString()));
+					PlayerPrefs.SetString("loadVocab", jsondata["response"]["loadVocab"].ToString());
+					Debug.Log(RuntimeServices.op_Addition("Response: ", jsondata["response"]["playerAvatar"].ToString()));
 					Application.LoadLevel("Home");
 				}
 			}

@@ -168,16 +168,16 @@ public class scenePoker : MonoBehaviour
 		playerDealCard2[6].name = "playerDealCard26";
 		playerDealCard2[7].name = "playerDealCard27";
 		playerDealCard2[8].name = "playerDealCard28";
-		((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard1").GetComponent(typeof(UISprite))).alpha = 0f;
-		((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard2").GetComponent(typeof(UISprite))).alpha = 0f;
-		((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard3").GetComponent(typeof(UISprite))).alpha = 0f;
-		((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard4").GetComponent(typeof(UISprite))).alpha = 0f;
-		((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard5").GetComponent(typeof(UISprite))).alpha = 0f;
-		((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard1/win").GetComponent(typeof(UISprite))).alpha = 0f;
-		((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard2/win").GetComponent(typeof(UISprite))).alpha = 0f;
-		((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard3/win").GetComponent(typeof(UISprite))).alpha = 0f;
-		((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard4/win").GetComponent(typeof(UISprite))).alpha = 0f;
-		((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard5/win").GetComponent(typeof(UISprite))).alpha = 0f;
+		((UISprite) GameObject.Find("pnlTable/imgCard1").GetComponent(typeof(UISprite))).alpha = 0f;
+		((UISprite) GameObject.Find("pnlTable/imgCard2").GetComponent(typeof(UISprite))).alpha = 0f;
+		((UISprite) GameObject.Find("pnlTable/imgCard3").GetComponent(typeof(UISprite))).alpha = 0f;
+		((UISprite) GameObject.Find("pnlTable/imgCard4").GetComponent(typeof(UISprite))).alpha = 0f;
+		((UISprite) GameObject.Find("pnlTable/imgCard5").GetComponent(typeof(UISprite))).alpha = 0f;
+		((UISprite) GameObject.Find("pnlTable/imgCard1/win").GetComponent(typeof(UISprite))).alpha = 0f;
+		((UISprite) GameObject.Find("pnlTable/imgCard2/win").GetComponent(typeof(UISprite))).alpha = 0f;
+		((UISprite) GameObject.Find("pnlTable/imgCard3/win").GetComponent(typeof(UISprite))).alpha = 0f;
+		((UISprite) GameObject.Find("pnlTable/imgCard4/win").GetComponent(typeof(UISprite))).alpha = 0f;
+		((UISprite) GameObject.Find("pnlTable/imgCard5/win").GetComponent(typeof(UISprite))).alpha = 0f;
 		((UIPanel) GameObject.Find("pnlLevelUp").GetComponent(typeof(UIPanel))).alpha = 0f;
 		((UIPanel) GameObject.Find("pnlTable/pnlWinner").GetComponent(typeof(UIPanel))).alpha = 0f;
 		TweenPosition.Begin(GameObject.Find("pnlLevelUp"), 0f, new Vector3(-180f, 73, 0f));
@@ -198,12 +198,12 @@ public class scenePoker : MonoBehaviour
 			p = ((UIPanel) GameObject.Find(playerPanel[i].name).GetComponent(typeof(UIPanel))).transform.position;
 			p.y = py;
 			((UIPanel) GameObject.Find(playerPanel[i].name).GetComponent(typeof(UIPanel))).transform.position = p;
-			((UIWidget) (UISprite) GameObject.Find(playerPanel[i].name + "/imgDealer").GetComponent(typeof(UISprite))).alpha = 0f;
+			((UISprite) GameObject.Find(playerPanel[i].name + "/imgDealer").GetComponent(typeof(UISprite))).alpha = 0f;
 			((UIButton) GameObject.Find(playerPanel[i].name + "/btnProfile").GetComponent(typeof(UIButton))).isEnabled = false;
 			((UIPanel) GameObject.Find(playerPanel[i].name + "/pnlCards").GetComponent(typeof(UIPanel))).alpha = 0f;
-			((UIWidget) (UISprite) GameObject.Find(playerPanel[i].name + "/pnlCards/cardA/win").GetComponent(typeof(UISprite))).alpha = 0f;
-			((UIWidget) (UISprite) GameObject.Find(playerPanel[i].name + "/pnlCards/cardB/win").GetComponent(typeof(UISprite))).alpha = 0f;
-			((UIWidget) (UISprite) GameObject.Find(playerPanel[i].name + "/imgWinner").GetComponent(typeof(UISprite))).alpha = 0f;
+			((UISprite) GameObject.Find(playerPanel[i].name + "/pnlCards/cardA/win").GetComponent(typeof(UISprite))).alpha = 0f;
+			((UISprite) GameObject.Find(playerPanel[i].name + "/pnlCards/cardB/win").GetComponent(typeof(UISprite))).alpha = 0f;
+			((UISprite) GameObject.Find(playerPanel[i].name + "/imgWinner").GetComponent(typeof(UISprite))).alpha = 0f;
 			UIEventListener.Get(GameObject.Find(playerPanel[i].name + "/btnProfile")).onClick = go => btnProfile();
 			ResetAction(i);
 			if (i == 4)
@@ -445,7 +445,7 @@ public class scenePoker : MonoBehaviour
 		((UILabel) GameObject.Find(playerAction[i].name + "/widget/lblAmount").GetComponent(typeof(UILabel))).text = (string) winPots[i];
 		((UIPanel) GameObject.Find(playerAction[i].name).GetComponent(typeof(UIPanel))).alpha = 1f;
 		TweenAlpha.Begin(GameObject.Find("pnlTable/pnlWinPot"), 0.3f, 0f);
-		Vector3 _from = new Vector3((float) (x + xAdjust), (float) (y + yAdjust), 0f);
+		Vector3 _from = new Vector3(x + xAdjust, y + yAdjust, 0f);
 		Vector3 _to = new Vector3(100, 74, 0f);
 		TweenPosition o = TweenPosition.Begin(GameObject.Find(playerAction[i].name), 2f, _from);
 		o.delay = 0;
@@ -461,9 +461,9 @@ public class scenePoker : MonoBehaviour
 		StoreEvents.OnMarketPurchaseCancelled = this.onMarketPurchaseCancelled;
 		csInitStore = new Soomla.Store.Engine.InitStore();
 		csInitStore.Start();
-		if (SystemInfo.deviceModel.ToString().IndexOf("iPad") > -1 || Application.isWebPlayer)
+		if (SystemInfo.deviceModel.IndexOf("iPad") > -1 || Application.isWebPlayer)
 		{
-			((UIPanel) GameObject.Find("pnlTable").GetComponent(typeof(UIPanel))).SetRect(-612f, ((float) (-250)), 1224f, ((float) 650));
+			((UIPanel) GameObject.Find("pnlTable").GetComponent(typeof(UIPanel))).SetRect(-612f, -250f, 1224f, 650f);
 			TweenScale.Begin(GameObject.Find("pnlTable"), 0f, new Vector3(0.8f, 0.8f, 0.8f));
 		}
 		UIEventListener.Get(GameObject.Find("btnCancel")).onPress = (go, state) => { if (state) btnCancelBack(); };
@@ -496,7 +496,7 @@ public class scenePoker : MonoBehaviour
 		UIEventListener.Get(GameObject.Find("btnLevelUp")).onClick = go => btnLevelUp();
 		EventDelegate.Add(((UIToggle) GameObject.Find("chkVibrate").GetComponent(typeof(UIToggle))).onChange, setVibrate);
 		EventDelegate.Add(((UIToggle) GameObject.Find("chkVoice").GetComponent(typeof(UIToggle))).onChange, setVoice);
-		EventDelegate.Add(((UIProgressBar) (UISlider) GameObject.Find("sldBetAmount").GetComponent(typeof(UISlider))).onChange, setBetAmount);
+		EventDelegate.Add(((UISlider) GameObject.Find("sldBetAmount").GetComponent(typeof(UISlider))).onChange, setBetAmount);
 		((UIPanel) GameObject.Find("pnlBetAction").GetComponent(typeof(UIPanel))).alpha = 0f;
 		yield return new WaitForSeconds(1);
 		StartCoroutine(pollServer());
@@ -591,7 +591,7 @@ public class scenePoker : MonoBehaviour
 	}
 	public virtual void btnBet()
 	{
-		((UIProgressBar) (UISlider) GameObject.Find("sldBetAmount").GetComponent(typeof(UISlider))).value = 0f;
+		((UISlider) GameObject.Find("sldBetAmount").GetComponent(typeof(UISlider))).value = 0f;
 		betAction = "Bet";
 		showControls("pnlBetAction");
 		showBetAmount(0f);
@@ -603,7 +603,7 @@ public class scenePoker : MonoBehaviour
 	}
 	public virtual void btnRaise()
 	{
-		((UIProgressBar) (UISlider) GameObject.Find("sldBetAmount").GetComponent(typeof(UISlider))).value = 0f;
+		((UISlider) GameObject.Find("sldBetAmount").GetComponent(typeof(UISlider))).value = 0f;
 		betAction = "Raise";
 		showControls("pnlBetAction");
 		showBetAmount(0f);
@@ -677,7 +677,7 @@ public class scenePoker : MonoBehaviour
 	public virtual void checkLatency()
 	{
 		latency = (DateTime.Now.Ticks - timeNow);
-		latency = (long) (latency / 10000000);
+		latency = latency / 10000000;
 		if (latency <= 1.5f)
 		{
 			((UISprite) GameObject.Find("pnlTable/imgLatency").GetComponent(typeof(UISprite))).spriteName = "signalExcellent";
@@ -825,7 +825,7 @@ public class scenePoker : MonoBehaviour
 					activePlayerName = itemData["response"]["shifttomove"].ToString();
 					((UILabel) GameObject.Find("lblDebug").GetComponent(typeof(UILabel))).text = itemData["response"]["debug"].ToString();
 					((UILabel) GameObject.Find("pnlInfo/lblLevel").GetComponent(typeof(UILabel))).text = itemData["response"]["level"].ToString();
-					((UIProgressBar) (UISlider) GameObject.Find("pnlInfo/prgLevel").GetComponent(typeof(UISlider))).value = strToFloat(itemData["response"]["levelPrg"].ToString());
+					((UISlider) GameObject.Find("pnlInfo/prgLevel").GetComponent(typeof(UISlider))).value = strToFloat(itemData["response"]["levelPrg"].ToString());
 					tablebet = strToFloat(itemData["response"]["tablebet"].ToString());
 					playerbet = strToFloat(itemData["response"]["playerbet"].ToString());
 					mypot = strToFloat(itemData["response"]["mypot"].ToString());
@@ -878,8 +878,8 @@ public class scenePoker : MonoBehaviour
 						((UISprite) GameObject.Find(playerPanel[i].name + "/pnlCards/cardB").GetComponent(typeof(UISprite))).spriteName = _scard2;
 						if (_scard1 == string.Empty)
 						{
-							((UIWidget) (UISprite) GameObject.Find(playerPanel[i].name + "/pnlCards/cardA/win").GetComponent(typeof(UISprite))).alpha = 0f;
-							((UIWidget) (UISprite) GameObject.Find(playerPanel[i].name + "/pnlCards/cardB/win").GetComponent(typeof(UISprite))).alpha = 0f;
+							((UISprite) GameObject.Find(playerPanel[i].name + "/pnlCards/cardA/win").GetComponent(typeof(UISprite))).alpha = 0f;
+							((UISprite) GameObject.Find(playerPanel[i].name + "/pnlCards/cardB/win").GetComponent(typeof(UISprite))).alpha = 0f;
 						}
 						if (string.IsNullOrEmpty(itemData["response"][_sname].ToString()))
 						{
@@ -899,7 +899,7 @@ public class scenePoker : MonoBehaviour
 							StartCoroutine(loadAvatar(playerPanel[i], itemData["response"][_sname].ToString()));
 							_sname = "p" + i + "country";
 							((UISprite) GameObject.Find(playerPanel[i].name + "/imgFlag").GetComponent(typeof(UISprite))).spriteName = itemData["response"][_sname].ToString();
-							((UIWidget) (UISprite) GameObject.Find(playerPanel[i].name + "/imgFold").GetComponent(typeof(UISprite))).alpha = 0f;
+							((UISprite) GameObject.Find(playerPanel[i].name + "/imgFold").GetComponent(typeof(UISprite))).alpha = 0f;
 						}
 						else
 						{
@@ -925,7 +925,7 @@ public class scenePoker : MonoBehaviour
 								action = itemData["response"][_sname].ToString();
 								if (action == "fold")
 								{
-									((UIWidget) (UISprite) GameObject.Find(playerPanel[i].name + "/imgFold").GetComponent(typeof(UISprite))).alpha = 1f;
+									((UISprite) GameObject.Find(playerPanel[i].name + "/imgFold").GetComponent(typeof(UISprite))).alpha = 1f;
 								}
 								if (action != string.Empty && ((UILabel) GameObject.Find(playerAction[i].name + "/widget/lblAmount").GetComponent(typeof(UILabel))).text != itemData["response"][_sname].ToString())
 								{
@@ -997,7 +997,7 @@ public class scenePoker : MonoBehaviour
 							}
 							if (hand < 5)
 							{
-								((UIWidget) (UISprite) GameObject.Find(playerPanel[i].name + "/imgFold").GetComponent(typeof(UISprite))).alpha = 0f;
+								((UISprite) GameObject.Find(playerPanel[i].name + "/imgFold").GetComponent(typeof(UISprite))).alpha = 0f;
 							}
 							if (hand == 14 || hand < 3)
 							{
@@ -1008,20 +1008,20 @@ public class scenePoker : MonoBehaviour
 							_sname = "p" + i + "bet";
 							if (itemData["response"][_sname].ToString().IndexOf("F") != -1)
 							{
-								((UIWidget) (UISprite) GameObject.Find(playerPanel[i].name + "/imgFold").GetComponent(typeof(UISprite))).alpha = 1f;
+								((UISprite) GameObject.Find(playerPanel[i].name + "/imgFold").GetComponent(typeof(UISprite))).alpha = 1f;
 							}
 						}
 						if (dealer == i)
 						{
-							((UIWidget) (UISprite) GameObject.Find(playerPanel[i].name + "/imgDealer").GetComponent(typeof(UISprite))).alpha = 1f;
+							((UISprite) GameObject.Find(playerPanel[i].name + "/imgDealer").GetComponent(typeof(UISprite))).alpha = 1f;
 						}
 						else
 						{
-							((UIWidget) (UISprite) GameObject.Find(playerPanel[i].name + "/imgDealer").GetComponent(typeof(UISprite))).alpha = 0f;
+							((UISprite) GameObject.Find(playerPanel[i].name + "/imgDealer").GetComponent(typeof(UISprite))).alpha = 0f;
 						}
 						if (hand < 5 || hand >= 13)
 						{
-							StartCoroutine(stopTimer((GameObject) playerPanel[i]));
+							StartCoroutine(stopTimer(playerPanel[i]));
 						}
 						if (hand == 14)
 						{
@@ -1043,16 +1043,16 @@ public class scenePoker : MonoBehaviour
 									unmarkWinner(_winner);
 									UnityRuntimeServices.Update(winnerIterator, _winner);
 								}
-								((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard1").GetComponent(typeof(UISprite))).alpha = 0f;
-								((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard2").GetComponent(typeof(UISprite))).alpha = 0f;
-								((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard3").GetComponent(typeof(UISprite))).alpha = 0f;
-								((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard4").GetComponent(typeof(UISprite))).alpha = 0f;
-								((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard5").GetComponent(typeof(UISprite))).alpha = 0f;
-								((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard1/win").GetComponent(typeof(UISprite))).alpha = 0f;
-								((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard2/win").GetComponent(typeof(UISprite))).alpha = 0f;
-								((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard3/win").GetComponent(typeof(UISprite))).alpha = 0f;
-								((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard4/win").GetComponent(typeof(UISprite))).alpha = 0f;
-								((UIWidget) (UISprite) GameObject.Find("pnlTable/imgCard5/win").GetComponent(typeof(UISprite))).alpha = 0f;
+								((UISprite) GameObject.Find("pnlTable/imgCard1").GetComponent(typeof(UISprite))).alpha = 0f;
+								((UISprite) GameObject.Find("pnlTable/imgCard2").GetComponent(typeof(UISprite))).alpha = 0f;
+								((UISprite) GameObject.Find("pnlTable/imgCard3").GetComponent(typeof(UISprite))).alpha = 0f;
+								((UISprite) GameObject.Find("pnlTable/imgCard4").GetComponent(typeof(UISprite))).alpha = 0f;
+								((UISprite) GameObject.Find("pnlTable/imgCard5").GetComponent(typeof(UISprite))).alpha = 0f;
+								((UISprite) GameObject.Find("pnlTable/imgCard1/win").GetComponent(typeof(UISprite))).alpha = 0f;
+								((UISprite) GameObject.Find("pnlTable/imgCard2/win").GetComponent(typeof(UISprite))).alpha = 0f;
+								((UISprite) GameObject.Find("pnlTable/imgCard3/win").GetComponent(typeof(UISprite))).alpha = 0f;
+								((UISprite) GameObject.Find("pnlTable/imgCard4/win").GetComponent(typeof(UISprite))).alpha = 0f;
+								((UISprite) GameObject.Find("pnlTable/imgCard5/win").GetComponent(typeof(UISprite))).alpha = 0f;
 								TweenAlpha.Begin(GameObject.Find(playerPanel[i].name + "/pnlCards"), 0.3f, 0f);
 							}
 						}
@@ -1067,8 +1067,8 @@ public class scenePoker : MonoBehaviour
 						dealtTurn = false;
 						dealtRiver = false;
 						((UILabel) GameObject.Find("pnlTable/lblRake").GetComponent(typeof(UILabel))).text = string.Empty;
-						((UnityEngine.Component) GameObject.Find("pnlTable/lblRake").GetComponent(typeof(UILabel))).transform.position = new Vector3(24f, 162f, 0f);
-						((UIWidget) (UILabel) GameObject.Find("pnlTable/lblRake").GetComponent(typeof(UILabel))).alpha = 1f;
+						GameObject.Find("pnlTable/lblRake").GetComponent(typeof(UILabel)).transform.position = new Vector3(24f, 162f, 0f);
+						((UILabel) GameObject.Find("pnlTable/lblRake").GetComponent(typeof(UILabel))).alpha = 1f;
 					}
 					if (hand >= 5)
 					{
@@ -1101,7 +1101,7 @@ public class scenePoker : MonoBehaviour
 						((UILabel) GameObject.Find("pnlTable/pnlWinner/Label").GetComponent(typeof(UILabel))).text = itemData["response"]["dealertxt"].ToString();
 						if (RuntimeServices.NotEqualityOperator(((UILabel) GameObject.Find("pnlTable/lblRake").GetComponent(typeof(UILabel))).text, itemData["response"]["rake"].ToString()))
 						{
-							TweenPosition r = TweenPosition.Begin(GameObject.Find("pnlTable/lblRake"), 0.5f, new Vector3((float) 0, (float) 0, (float) 0));
+							TweenPosition r = TweenPosition.Begin(GameObject.Find("pnlTable/lblRake"), 0.5f, new Vector3(0f, 0f, 0f));
 							r.delay = 0;
 							r.duration = 2f;
 							r.from = new Vector3(24f, 162f, 0f);
@@ -1159,15 +1159,15 @@ public class scenePoker : MonoBehaviour
 	}
 	public virtual void ClearPlayer(int i)
 	{
-		StartCoroutine(stopTimer((GameObject) playerPanel[i]));
+		StartCoroutine(stopTimer(playerPanel[i]));
 		GameObject.Find(playerPanel[i].name + "/WinnerEffectHalo").particleSystem.Stop();
 		GameObject.Find(playerPanel[i].name + "/AllInEffectHalo").particleSystem.Stop();
 		GameObject.Find(playerPanel[i].name + "/fire").particleSystem.Stop();
 		((UIPanel) GameObject.Find(playerAction[i].name).GetComponent(typeof(UIPanel))).alpha = 0f;
 		((UIPanel) GameObject.Find(playerDealCard1[i].name).GetComponent(typeof(UIPanel))).alpha = 0f;
 		((UIPanel) GameObject.Find(playerDealCard2[i].name).GetComponent(typeof(UIPanel))).alpha = 0f;
-		((UIWidget) (UISprite) GameObject.Find(playerPanel[i].name + "/imgFold").GetComponent(typeof(UISprite))).alpha = 0f;
-		((UIWidget) (UISprite) GameObject.Find(playerPanel[i].name + "/timer").GetComponent(typeof(UISprite))).alpha = 0f;
+		((UISprite) GameObject.Find(playerPanel[i].name + "/imgFold").GetComponent(typeof(UISprite))).alpha = 0f;
+		((UISprite) GameObject.Find(playerPanel[i].name + "/timer").GetComponent(typeof(UISprite))).alpha = 0f;
 		GameObject.Find(playerPanel[i].name + "/tracker").particleSystem.Stop();
 	}
 	public virtual void DealCards(int i)
@@ -1252,7 +1252,7 @@ public class scenePoker : MonoBehaviour
 		{
 			cname = playerDealCard2[i].name;
 		}
-		TweenPosition t = TweenPosition.Begin(GameObject.Find(cname), 0.5f, new Vector3(x, y, (float) 0));
+		TweenPosition t = TweenPosition.Begin(GameObject.Find(cname), 0.5f, new Vector3(x, y, 0f));
 		if (hand >= 5)
 		{
 			t.delay = 0;
@@ -1264,7 +1264,7 @@ public class scenePoker : MonoBehaviour
 			t.duration = 0.5f;
 		}
 		t.from = new Vector3(12f, 200, 0f);
-		t.to = new Vector3(x, y, (float) 0);
+		t.to = new Vector3(x, y, 0f);
 		t.Play(true);
 		TweenRotation d = TweenRotation.Begin(GameObject.Find(cname), 0.5f, Quaternion.AngleAxis(i * 33, Vector3.back));
 		if (hand >= 5)
@@ -1440,14 +1440,14 @@ public class scenePoker : MonoBehaviour
 		else
 		{
 			PlayerPrefs.SetString("playerProfile", ((UILabel) GameObject.Find(playerPanel[RuntimeServices.UnboxInt32(pos)].name + "/lblName").GetComponent(typeof(UILabel))).text);
-			if (((UIWidget) (UITexture) GameObject.Find(playerPanel[RuntimeServices.UnboxInt32(pos)].name + "/imgAvatar").GetComponent(typeof(UITexture))).alpha == 1)
+			if (((UITexture) GameObject.Find(playerPanel[RuntimeServices.UnboxInt32(pos)].name + "/imgAvatar").GetComponent(typeof(UITexture))).alpha == 1)
 			{
-				((UIWidget) (UITexture) GameObject.Find(playerPanel[RuntimeServices.UnboxInt32(pos)].name + "/imgAvatar").GetComponent(typeof(UITexture))).alpha = 0f;
+				((UITexture) GameObject.Find(playerPanel[RuntimeServices.UnboxInt32(pos)].name + "/imgAvatar").GetComponent(typeof(UITexture))).alpha = 0f;
 				((UIButton) GameObject.Find(playerPanel[RuntimeServices.UnboxInt32(pos)].name + "/btnProfile").GetComponent(typeof(UIButton))).isEnabled = true;
 			}
 			else
 			{
-				((UIWidget) (UITexture) GameObject.Find(playerPanel[RuntimeServices.UnboxInt32(pos)].name + "/imgAvatar").GetComponent(typeof(UITexture))).alpha = 1f;
+				((UITexture) GameObject.Find(playerPanel[RuntimeServices.UnboxInt32(pos)].name + "/imgAvatar").GetComponent(typeof(UITexture))).alpha = 1f;
 				((UIButton) GameObject.Find(playerPanel[RuntimeServices.UnboxInt32(pos)].name + "/btnProfile").GetComponent(typeof(UIButton))).isEnabled = false;
 			}
 		}
@@ -1472,7 +1472,7 @@ public class scenePoker : MonoBehaviour
 	{
 		for (int i = 0; i < 9; i++)
 		{
-			StartCoroutine(stopTimer((GameObject) playerPanel[i]));
+			StartCoroutine(stopTimer(playerPanel[i]));
 		}
 		return 0;
 	}
@@ -1482,7 +1482,7 @@ public class scenePoker : MonoBehaviour
 		{
 			if (activePlayerPanel != playerPanel[i].name)
 			{
-				StartCoroutine(stopTimer((GameObject) playerPanel[i]));
+				StartCoroutine(stopTimer(playerPanel[i]));
 			}
 		}
 		return 0;
@@ -1514,7 +1514,7 @@ public class scenePoker : MonoBehaviour
 			{
 				TweenScale.Begin(GameObject.Find(activePlayerPanel), 0.05f, new Vector3(1.1f, 1.1f, 1.1f));
 				yield return new WaitForSeconds(0.05f);
-				TweenScale.Begin(GameObject.Find(activePlayerPanel), 0.05f, new Vector3((float) 1, (float) 1, (float) 1));
+				TweenScale.Begin(GameObject.Find(activePlayerPanel), 0.05f, new Vector3(1f, 1f, 1f));
 			}
 		}
 		else
@@ -1629,7 +1629,7 @@ public class scenePoker : MonoBehaviour
 		int index = 0;
 		for (int i = 0; i < 9; i++)
 		{
-			if (RuntimeServices.EqualityOperator(winner.ToString(), ((UILabel) GameObject.Find(playerPanel[i].name + "/lblName").GetComponent(typeof(UILabel))).text))
+			if (RuntimeServices.EqualityOperator(winner, ((UILabel) GameObject.Find(playerPanel[i].name + "/lblName").GetComponent(typeof(UILabel))).text))
 			{
 				index++;
 				if (RuntimeServices.NotEqualityOperator(winPots[i], "0"))
@@ -1687,7 +1687,7 @@ public class scenePoker : MonoBehaviour
 		TweenAlpha.Begin(GameObject.Find("pnlTable/imgCard3"), 0.3f, 0.8f);
 		TweenAlpha.Begin(GameObject.Find("pnlTable/imgCard4"), 0.3f, 0.8f);
 		TweenAlpha.Begin(GameObject.Find("pnlTable/imgCard5"), 0.3f, 0.8f);
-		((UIWidget) (UISprite) GameObject.Find(UITweener.current.name + "/imgWinner").GetComponent(typeof(UISprite))).alpha = 1f;
+		((UISprite) GameObject.Find(UITweener.current.name + "/imgWinner").GetComponent(typeof(UISprite))).alpha = 1f;
 		GameObject.Find(UITweener.current.name + "/WinnerEffectHalo").particleSystem.Play(true);
 		GameObject.Find(UITweener.current.name + "/WinnerEffectChips").particleSystem.Play(true);
 		IEnumerator cardIterator = UnityRuntimeServices.GetEnumerator(winCards);
@@ -1740,7 +1740,7 @@ public class scenePoker : MonoBehaviour
 		((UIPanel) GameObject.Find("pnlTable/pnlWinablePot").GetComponent(typeof(UIPanel))).alpha = 0f;
 		for (int i = 0; i < 9; i++)
 		{
-			((UIWidget) (UISprite) GameObject.Find(playerPanel[i].name + "/imgWinner").GetComponent(typeof(UISprite))).alpha = 0f;
+			((UISprite) GameObject.Find(playerPanel[i].name + "/imgWinner").GetComponent(typeof(UISprite))).alpha = 0f;
 			GameObject.Find(playerPanel[i].name + "/WinnerEffectHalo").particleSystem.Stop();
 		}
 	}
@@ -1779,10 +1779,10 @@ public class scenePoker : MonoBehaviour
 		if (callamount > 0)
 		{
 			Debug.Log("Setting call amount => " + callamount);
-			((UILabel) GameObject.Find("pnlCallAction/btnCall/Label").GetComponent(typeof(UILabel))).text = CurrencyFormat((float) callamount);
-			((UILabel) GameObject.Find("pnlAllinAction/btnAllin/Label").GetComponent(typeof(UILabel))).text = CurrencyFormat((float) mypot);
-			((UILabel) GameObject.Find("pnlCallAction/btnCallAllin/Label").GetComponent(typeof(UILabel))).text = CurrencyFormat((float) mypot);
-			((UILabel) GameObject.Find("pnlCheckAction/btnCheckAllin/Label").GetComponent(typeof(UILabel))).text = CurrencyFormat((float) mypot);
+			((UILabel) GameObject.Find("pnlCallAction/btnCall/Label").GetComponent(typeof(UILabel))).text = CurrencyFormat(callamount);
+			((UILabel) GameObject.Find("pnlAllinAction/btnAllin/Label").GetComponent(typeof(UILabel))).text = CurrencyFormat(mypot);
+			((UILabel) GameObject.Find("pnlCallAction/btnCallAllin/Label").GetComponent(typeof(UILabel))).text = CurrencyFormat(mypot);
+			((UILabel) GameObject.Find("pnlCheckAction/btnCheckAllin/Label").GetComponent(typeof(UILabel))).text = CurrencyFormat(mypot);
 		}
 		Debug.Log("Showing => " + panel);
 		if (panel == "pnlBetAction")
@@ -1848,8 +1848,8 @@ public class scenePoker : MonoBehaviour
 				myBetAmount = amount + bigBlind;
 			}
 		}
-		Debug.Log("Set bet amount " + CurrencyFormat((float) myBetAmount));
-		((UILabel) GameObject.Find("sldBetAmount/Label").GetComponent(typeof(UILabel))).text = CurrencyFormat((float) myBetAmount);
+		Debug.Log("Set bet amount " + CurrencyFormat(myBetAmount));
+		((UILabel) GameObject.Find("sldBetAmount/Label").GetComponent(typeof(UILabel))).text = CurrencyFormat(myBetAmount);
 	}
 	public virtual float strToFloat(string val)
 	{
@@ -1876,7 +1876,7 @@ public class scenePoker : MonoBehaviour
 	public virtual IEnumerator loadAvatar(GameObject pnlPlayer, string avatar)
 	{
 		Texture2D tex = null;
-		((UITexture) GameObject.Find(pnlPlayer.name + "/imgAvatar").GetComponent(typeof(UITexture))).mainTexture = (Texture) (Texture2D) Resources.Load("fail_pic", typeof(Texture2D));
+		((UITexture) GameObject.Find(pnlPlayer.name + "/imgAvatar").GetComponent(typeof(UITexture))).mainTexture = (Texture2D) Resources.Load("fail_pic", typeof(Texture2D));
 		string url = string.Empty;
 		if (avatar.IndexOf(".jpg") > 0)
 		{
@@ -1908,11 +1908,11 @@ public class scenePoker : MonoBehaviour
 			}
 			else
 			{
-				((UITexture) GameObject.Find(pnlPlayer.name + "/imgAvatar").GetComponent(typeof(UITexture))).mainTexture = (Texture) (Texture2D) Resources.Load("fail_pic", typeof(Texture2D));
+				((UITexture) GameObject.Find(pnlPlayer.name + "/imgAvatar").GetComponent(typeof(UITexture))).mainTexture = (Texture2D) Resources.Load("fail_pic", typeof(Texture2D));
 			}
 			if (avatar == string.Empty)
 			{
-				((UITexture) GameObject.Find(pnlPlayer.name + "/imgAvatar").GetComponent(typeof(UITexture))).mainTexture = (Texture) (Texture2D) Resources.Load("fail_pic", typeof(Texture2D));
+				((UITexture) GameObject.Find(pnlPlayer.name + "/imgAvatar").GetComponent(typeof(UITexture))).mainTexture = (Texture2D) Resources.Load("fail_pic", typeof(Texture2D));
 			}
 			material.SetTexture("_Mask", mask);
 			if (((UITexture) GameObject.Find(pnlPlayer.name + "/imgAvatar").GetComponent(typeof(UITexture))).material != null)
@@ -2013,7 +2013,7 @@ public class scenePoker : MonoBehaviour
 		}
 		else
 		{
-			Debug.Log("WWW Error: " + www.error.ToString());
+			Debug.Log("WWW Error: " + www.error);
 		}
 		yield break;
 	}
