@@ -36,20 +36,20 @@ public class Poker : MonoBehaviour
             PlayerPrefs.SetString("uid", uid.ToString());
         }
 
-        Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("API => ", args), "&uid="), uid.ToString()));
+        Debug.Log("API => " + args + "&uid=" + uid.ToString());
 
         // args is appended straight after the stored server value, so it must start with the
         // separator the server expects; uid and dealer key always follow it as query parameters.
-        var url = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(server.ToString(), args), "&uid="), uid.ToString()), "&dealerKey="), key.ToString());
+        var url = server.ToString() + args + "&uid=" + uid.ToString() + "&dealerKey=" + key.ToString();
         var www = new WWW(url);
         yield return www;
         // A null error means success; data then holds the reply text, otherwise false, so callers
         // must check its type.
-        if (string.ReferenceEquals(www.error, null))
+        if (www.error == null)
             data = www.text;
         else
         {
-            Debug.Log(RuntimeServices.op_Addition("WWW Error: ", www.error));
+            Debug.Log("WWW Error: " + www.error);
             data = false;
         }
     }
@@ -68,6 +68,6 @@ public class Poker : MonoBehaviour
     public virtual string CurrencyFormat(float number)
     {
         // "n0" rounds to whole units with group separators, e.g. 1234.6 gives "$1,235".
-        return RuntimeServices.op_Addition("$", number.ToString("n0"));
+        return "$" + number.ToString("n0");
     }
 }

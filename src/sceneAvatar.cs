@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using Engine.Poker;
 using UnityEngine;
 
@@ -164,7 +163,7 @@ public class sceneAvatar : MonoBehaviour
 
 	public virtual void fbLoggedIn(string theFbId, string theFbToken)
 	{
-		Debug.Log(RuntimeServices.op_Addition("Facebook loggedin Callback => ", theFbId));
+		Debug.Log("Facebook loggedin Callback => " + theFbId);
 		this.fbId = theFbId;
 		this.fbToken = theFbToken;
 		base.StartCoroutine_Auto(this.btnAvatar("0"));

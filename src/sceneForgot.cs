@@ -42,7 +42,7 @@ public class sceneForgot : MonoBehaviour
 
 	public virtual void OnRequestFinished(object response)
 	{
-		Debug.Log(RuntimeServices.op_Addition("Response: ", response.ToString()));
+		Debug.Log("Response: " + response.ToString());
 		// A null or false response is skipped silently and the label keeps its text.
 		if (RuntimeServices.ToBool(response)) {
 			// A reply that is not JSON or has no response.error throws, which is swallowed so the

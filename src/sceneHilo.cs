@@ -73,14 +73,14 @@ public class sceneHilo : MonoBehaviour
 					PlayerPrefs.SetString("playerAvatar", jsondata["response"]["playerAvatar"].ToString());
 					// loadVocab feeds the random notice text on the avatar screen.
 					PlayerPrefs.SetString("loadVocab", jsondata["response"]["loadVocab"].ToString());
-					Debug.Log(RuntimeServices.op_Addition("Response: ", jsondata["response"]["playerAvatar"].ToString()));
+					Debug.Log("Response: " + jsondata["response"]["playerAvatar"].ToString());
 					Application.LoadLevel("Home");
 				}
 			}
 			catch (System.Exception exception) {
 				((UIProgressBar)GameObject.Find("prgBar").GetComponent(typeof(UIProgressBar))).value = 0f;
 				((UIButton)GameObject.Find("btnRetry").GetComponent(typeof(UIButton))).isEnabled = true;
-				Debug.Log(RuntimeServices.op_Addition("Err ", exception.Message));
+				Debug.Log("Err " + exception.Message);
 				Debug.Log(response.ToString());
 			}
 		}

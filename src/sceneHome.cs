@@ -586,7 +586,7 @@ public class sceneHome : MonoBehaviour
 
 	public virtual float strToFloat(string val)
 	{
-		return (!(val == string.Empty)) ? UnityBuiltins.parseFloat(val) : 0f;
+		return (val != string.Empty) ? UnityBuiltins.parseFloat(val) : 0f;
 	}
 
 	public virtual string CurrencyFormat(float number)

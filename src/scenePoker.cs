@@ -776,7 +776,7 @@ public class scenePoker : MonoBehaviour
 			try
 			{
 				JsonData itemData = JsonMapper.ToObject(response.ToString());
-				if (RuntimeServices.EqualityOperator(gameID, 0))
+				if (gameID == 0)
 				{
 					TweenAlpha.Begin(GameObject.Find("pnlNotify"), 0.3f, 0f);
 				}
@@ -797,7 +797,7 @@ public class scenePoker : MonoBehaviour
 					}
 					if (points != lastPoints && lastPoints != 0)
 					{
-						if (((UILabel) GameObject.Find("pnlInfo/lblLevel").GetComponent(typeof(UILabel))).text != itemData["response"]["level"].ToString() && RuntimeServices.NotEqualityOperator(((UILabel) GameObject.Find("pnlInfo/lblLevel").GetComponent(typeof(UILabel))).text, string.Empty))
+						if (((UILabel) GameObject.Find("pnlInfo/lblLevel").GetComponent(typeof(UILabel))).text != itemData["response"]["level"].ToString() && ((UILabel) GameObject.Find("pnlInfo/lblLevel").GetComponent(typeof(UILabel))).text != string.Empty)
 						{
 							levelUp = true;
 						}
@@ -818,7 +818,7 @@ public class scenePoker : MonoBehaviour
 					}
 					lastSerialNumber = serialNumber;
 					serialNumber = itemData["response"]["dealertxt"].ToString();
-					if (itemData["response"]["shifttomove"].ToString() == string.Empty && RuntimeServices.NotEqualityOperator(activePlayerPanel, string.Empty))
+					if (itemData["response"]["shifttomove"].ToString() == string.Empty && activePlayerPanel != string.Empty)
 					{
 						StartCoroutine(stopTimer(GameObject.Find(activePlayerPanel)));
 					}
@@ -1035,7 +1035,7 @@ public class scenePoker : MonoBehaviour
 								while (winnerIterator.MoveNext())
 								{
 									object winner = winnerIterator.Current;
-									if (RuntimeServices.NotEqualityOperator(winner, null) && RuntimeServices.ToBool(!(winner is string)))
+									if (winner != null && !(winner is string))
 									{
 										winner = RuntimeServices.Coerce(winner, typeof(string));
 									}
@@ -1096,10 +1096,10 @@ public class scenePoker : MonoBehaviour
 					{
 						StartCoroutine(startTimer());
 					}
-					if (RuntimeServices.NotEqualityOperator(itemData["response"]["winner1"].ToString(), string.Empty))
+					if (itemData["response"]["winner1"].ToString() != string.Empty)
 					{
 						((UILabel) GameObject.Find("pnlTable/pnlWinner/Label").GetComponent(typeof(UILabel))).text = itemData["response"]["dealertxt"].ToString();
-						if (RuntimeServices.NotEqualityOperator(((UILabel) GameObject.Find("pnlTable/lblRake").GetComponent(typeof(UILabel))).text, itemData["response"]["rake"].ToString()))
+						if (((UILabel) GameObject.Find("pnlTable/lblRake").GetComponent(typeof(UILabel))).text != itemData["response"]["rake"].ToString())
 						{
 							TweenPosition r = TweenPosition.Begin(GameObject.Find("pnlTable/lblRake"), 0.5f, new Vector3(0f, 0f, 0f));
 							r.delay = 0;
@@ -1117,7 +1117,7 @@ public class scenePoker : MonoBehaviour
 						while (winnerIterator.MoveNext())
 						{
 							object winner = winnerIterator.Current;
-							if (RuntimeServices.NotEqualityOperator(winner, null) && RuntimeServices.ToBool(!(winner is string)))
+							if (winner != null && !(winner is string))
 							{
 								winner = RuntimeServices.Coerce(winner, typeof(string));
 							}
@@ -1413,7 +1413,7 @@ public class scenePoker : MonoBehaviour
 		Debug.Log(playerPanel[RuntimeServices.UnboxInt32(pos)].name);
 		if (((UILabel) GameObject.Find(playerPanel[RuntimeServices.UnboxInt32(pos)].name + "/lblName").GetComponent(typeof(UILabel))).text == "Loading")
 		{
-			if (RuntimeServices.EqualityOperator(myPos, -1))
+			if (myPos == -1)
 			{
 				btnSitPlayEffect(pos);
 				if (useSockets)
@@ -1489,11 +1489,11 @@ public class scenePoker : MonoBehaviour
 	}
 	public virtual IEnumerator startTimer()
 	{
-		if (RuntimeServices.EqualityOperator(activePlayer, -1))
+		if (activePlayer == -1)
 		{
 			yield break;
 		}
-		if (RuntimeServices.NotEqualityOperator(activePlayer, playerActive))
+		if (activePlayer != playerActive)
 		{
 			playerActive = activePlayer;
 		}
@@ -1501,7 +1501,7 @@ public class scenePoker : MonoBehaviour
 		{
 			yield break;
 		}
-		if (RuntimeServices.NotEqualityOperator(activePlayerPanel, string.Empty))
+		if (activePlayerPanel != string.Empty)
 		{
 			if (activePlayerPanel == "pnlPlayer4")
 			{
@@ -1560,7 +1560,7 @@ public class scenePoker : MonoBehaviour
 				}
 				else
 				{
-					if (tablebet > playerbet && RuntimeServices.NotEqualityOperator(mraise, 0))
+					if (tablebet > playerbet && mraise != 0)
 					{
 						showControls("pnlCallAction");
 					}
@@ -1568,9 +1568,9 @@ public class scenePoker : MonoBehaviour
 					{
 						if (winpot >= tablebet - playerbet)
 						{
-							if (RuntimeServices.NotEqualityOperator(mraise, 0))
+							if (mraise != 0)
 							{
-								if (tablebet == playerbet && RuntimeServices.NotEqualityOperator(hand, 5))
+								if (tablebet == playerbet && hand != 5)
 								{
 									showControls("pnlCheckAction");
 								}
@@ -1622,14 +1622,14 @@ public class scenePoker : MonoBehaviour
 	public virtual void markWinner(string winner)
 	{
 		Debug.Log("Winners" + winner);
-		if (displayedWinners || RuntimeServices.EqualityOperator(winner, string.Empty))
+		if (displayedWinners || winner == string.Empty)
 		{
 			return;
 		}
 		int index = 0;
 		for (int i = 0; i < 9; i++)
 		{
-			if (RuntimeServices.EqualityOperator(winner, ((UILabel) GameObject.Find(playerPanel[i].name + "/lblName").GetComponent(typeof(UILabel))).text))
+			if (winner == ((UILabel) GameObject.Find(playerPanel[i].name + "/lblName").GetComponent(typeof(UILabel))).text)
 			{
 				index++;
 				if (RuntimeServices.NotEqualityOperator(winPots[i], "0"))
@@ -1640,7 +1640,7 @@ public class scenePoker : MonoBehaviour
 				while (cardIterator.MoveNext())
 				{
 					object c = cardIterator.Current;
-					if (RuntimeServices.NotEqualityOperator(c, null) && RuntimeServices.ToBool(!(c is string)))
+					if (c != null && !(c is string))
 					{
 						c = RuntimeServices.Coerce(c, typeof(string));
 					}
@@ -1649,12 +1649,12 @@ public class scenePoker : MonoBehaviour
 					UnityRuntimeServices.Update(cardIterator, _c);
 					for (int j = 0; j < cArray.Length; j++)
 					{
-						if (((UISprite) GameObject.Find(playerPanel[i].name + "/pnlCards/cardA").GetComponent(typeof(UISprite))).spriteName == cArray[j] && RuntimeServices.NotEqualityOperator(cArray[j], string.Empty))
+						if (((UISprite) GameObject.Find(playerPanel[i].name + "/pnlCards/cardA").GetComponent(typeof(UISprite))).spriteName == cArray[j] && cArray[j] != string.Empty)
 						{
 							TweenAlpha.Begin(GameObject.Find(playerPanel[i].name + "/pnlCards/cardA"), 0.3f, 1f);
 							TweenAlpha.Begin(GameObject.Find(playerPanel[i].name + "/pnlCards/cardA/win"), 0.3f, 1f);
 						}
-						if (((UISprite) GameObject.Find(playerPanel[i].name + "/pnlCards/cardB").GetComponent(typeof(UISprite))).spriteName == cArray[j] && RuntimeServices.NotEqualityOperator(cArray[j], string.Empty))
+						if (((UISprite) GameObject.Find(playerPanel[i].name + "/pnlCards/cardB").GetComponent(typeof(UISprite))).spriteName == cArray[j] && cArray[j] != string.Empty)
 						{
 							TweenAlpha.Begin(GameObject.Find(playerPanel[i].name + "/pnlCards/cardB"), 0.3f, 1f);
 							TweenAlpha.Begin(GameObject.Find(playerPanel[i].name + "/pnlCards/cardB/win"), 0.3f, 1f);
@@ -1694,7 +1694,7 @@ public class scenePoker : MonoBehaviour
 		while (cardIterator.MoveNext())
 		{
 			object c = cardIterator.Current;
-			if (RuntimeServices.NotEqualityOperator(c, null) && RuntimeServices.ToBool(!(c is string)))
+			if (c != null && !(c is string))
 			{
 				c = RuntimeServices.Coerce(c, typeof(string));
 			}
@@ -1854,7 +1854,7 @@ public class scenePoker : MonoBehaviour
 	public virtual float strToFloat(string val)
 	{
 		float num = 0f;
-		if (RuntimeServices.NotEqualityOperator(val, string.Empty))
+		if (val != string.Empty)
 		{
 			num = UnityBuiltins.parseFloat(val);
 		}
@@ -1863,7 +1863,7 @@ public class scenePoker : MonoBehaviour
 	public virtual int strToInt(string val)
 	{
 		int num = 0;
-		if (RuntimeServices.NotEqualityOperator(val, string.Empty))
+		if (val != string.Empty)
 		{
 			num = UnityBuiltins.parseInt(val);
 		}

@@ -22,11 +22,6 @@ namespace Boo.Lang.Runtime
 
 		public static bool NotEqualityOperator(object lhs, object rhs) { return !EqualityOperator(lhs, rhs); }
 
-		public static string op_Addition(string lhs, string rhs) { return lhs + rhs; }
-
-		public static string op_Addition(string lhs, object rhs) { return lhs + rhs; }
-
-
 		/// <summary>False for null, false, "" and 0.</summary>
 		public static bool ToBool(object value)
 		{
