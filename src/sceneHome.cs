@@ -32,43 +32,35 @@ public class sceneHome : MonoBehaviour
 		csEngineFB.init();
 		if (PlayerPrefs.GetFloat("CashGameAmount") > 0)
 		{
-			UISlider component = GameObject.Find("sldCashGameAmount").GetComponent<UISlider>();
-			component.value = PlayerPrefs.GetFloat("CashGameAmount");
+			GameObject.Find("sldCashGameAmount").GetComponent<UISlider>().value = PlayerPrefs.GetFloat("CashGameAmount");
 		}
 		else
 		{
-			UISlider component = GameObject.Find("sldCashGameAmount").GetComponent<UISlider>();
-			component.value = 0.8f;
+			GameObject.Find("sldCashGameAmount").GetComponent<UISlider>().value = 0.8f;
 		}
 		if (PlayerPrefs.GetFloat("SitNGoAmount") > 0)
 		{
-			UISlider component = GameObject.Find("sldSitNGoAmount").GetComponent<UISlider>();
-			component.value = PlayerPrefs.GetFloat("SitNGoAmount");
+			GameObject.Find("sldSitNGoAmount").GetComponent<UISlider>().value = PlayerPrefs.GetFloat("SitNGoAmount");
 		}
 		else
 		{
-			UISlider component = GameObject.Find("sldSitNGoAmount").GetComponent<UISlider>();
-			component.value = 0.3f;
+			GameObject.Find("sldSitNGoAmount").GetComponent<UISlider>().value = 0.3f;
 		}
 		if (PlayerPrefs.GetInt("CashGameSeats") != 1)
 		{
-			UIToggle component = GameObject.Find("chkCashGameSeats").GetComponent<UIToggle>();
-			component.value = true;
+			GameObject.Find("chkCashGameSeats").GetComponent<UIToggle>().value = true;
 		}
 		else
 		{
-			UIToggle component = GameObject.Find("chkCashGameSeats").GetComponent<UIToggle>();
-			component.value = false;
+			GameObject.Find("chkCashGameSeats").GetComponent<UIToggle>().value = false;
 		}
 		if (PlayerPrefs.GetInt("SitNGoSeats") != 1)
 		{
-			UIToggle component = GameObject.Find("chkSitNGoSeats").GetComponent<UIToggle>();
-			component.value = true;
+			GameObject.Find("chkSitNGoSeats").GetComponent<UIToggle>().value = true;
 		}
 		else
 		{
-			UIToggle component = GameObject.Find("chkSitNGoSeats").GetComponent<UIToggle>();
-			component.value = false;
+			GameObject.Find("chkSitNGoSeats").GetComponent<UIToggle>().value = false;
 		}
 		EventDelegate.Add(GameObject.Find("sldCashGameAmount").GetComponent<UISlider>().onChange, delegate
 		{
@@ -111,25 +103,16 @@ public class sceneHome : MonoBehaviour
 		};
 		csInitStore = new InitStore();
 		csInitStore.Start();
-		UILabel component = vBuyChips.transform.FindChild("Grid/btnBuyChips1/Label").GetComponent<UILabel>();
-		component.text = csInitStore.GetPrice("eng6");
-		UILabel component2 = vBuyChips.transform.FindChild("Grid/btnBuyChips2/Label").GetComponent<UILabel>();
-		component2.text = csInitStore.GetPrice("eng5");
-		UILabel component3 = vBuyChips.transform.FindChild("Grid/btnBuyChips3/Label").GetComponent<UILabel>();
-		component3.text = csInitStore.GetPrice("eng4");
-		UILabel component4 = vBuyChips.transform.FindChild("Grid/btnBuyChips4/Label").GetComponent<UILabel>();
-		component4.text = csInitStore.GetPrice("eng3");
-		UILabel component5 = vBuyChips.transform.FindChild("Grid/btnBuyChips5/Label").GetComponent<UILabel>();
-		component5.text = csInitStore.GetPrice("eng2");
-		UILabel component6 = vBuyChips.transform.FindChild("Grid/btnBuyChips6/Label").GetComponent<UILabel>();
-		component6.text = csInitStore.GetPrice("eng1");
+		vBuyChips.transform.FindChild("Grid/btnBuyChips1/Label").GetComponent<UILabel>().text = csInitStore.GetPrice("eng6");
+		vBuyChips.transform.FindChild("Grid/btnBuyChips2/Label").GetComponent<UILabel>().text = csInitStore.GetPrice("eng5");
+		vBuyChips.transform.FindChild("Grid/btnBuyChips3/Label").GetComponent<UILabel>().text = csInitStore.GetPrice("eng4");
+		vBuyChips.transform.FindChild("Grid/btnBuyChips4/Label").GetComponent<UILabel>().text = csInitStore.GetPrice("eng3");
+		vBuyChips.transform.FindChild("Grid/btnBuyChips5/Label").GetComponent<UILabel>().text = csInitStore.GetPrice("eng2");
+		vBuyChips.transform.FindChild("Grid/btnBuyChips6/Label").GetComponent<UILabel>().text = csInitStore.GetPrice("eng1");
 		PlayerPrefs.SetString("lastlevel", "Home");
-		UILabel component7 = GameObject.Find("lblPlayerName").GetComponent<UILabel>();
-		component7.text = PlayerPrefs.GetString("playerName");
-		UILabel component8 = GameObject.Find("lblPlayerRank").GetComponent<UILabel>();
-		component8.text = PlayerPrefs.GetString("playerRank");
-		UILabel component9 = GameObject.Find("lblBuyChips").GetComponent<UILabel>();
-		component9.text = PlayerPrefs.GetString("playerBank") + " chips";
+		GameObject.Find("lblPlayerName").GetComponent<UILabel>().text = PlayerPrefs.GetString("playerName");
+		GameObject.Find("lblPlayerRank").GetComponent<UILabel>().text = PlayerPrefs.GetString("playerRank");
+		GameObject.Find("lblBuyChips").GetComponent<UILabel>().text = PlayerPrefs.GetString("playerBank") + " chips";
 		StartCoroutine(loadAvatar(PlayerPrefs.GetString("playerAvatar")));
 		StartCoroutine(getUser());
 		if (Application.internetReachability == NetworkReachability.NotReachable)
@@ -212,18 +195,12 @@ public class sceneHome : MonoBehaviour
 
 	public virtual void onMarketItemsRefreshFinished()
 	{
-		UILabel component = vBuyChips.transform.FindChild("Grid/btnBuyChips1/Label").GetComponent<UILabel>();
-		component.text = csInitStore.GetPrice("eng6");
-		UILabel component2 = vBuyChips.transform.FindChild("Grid/btnBuyChips2/Label").GetComponent<UILabel>();
-		component2.text = csInitStore.GetPrice("eng5");
-		UILabel component3 = vBuyChips.transform.FindChild("Grid/btnBuyChips3/Label").GetComponent<UILabel>();
-		component3.text = csInitStore.GetPrice("eng4");
-		UILabel component4 = vBuyChips.transform.FindChild("Grid/btnBuyChips4/Label").GetComponent<UILabel>();
-		component4.text = csInitStore.GetPrice("eng3");
-		UILabel component5 = vBuyChips.transform.FindChild("Grid/btnBuyChips5/Label").GetComponent<UILabel>();
-		component5.text = csInitStore.GetPrice("eng2");
-		UILabel component6 = vBuyChips.transform.FindChild("Grid/btnBuyChips6/Label").GetComponent<UILabel>();
-		component6.text = csInitStore.GetPrice("eng1");
+		vBuyChips.transform.FindChild("Grid/btnBuyChips1/Label").GetComponent<UILabel>().text = csInitStore.GetPrice("eng6");
+		vBuyChips.transform.FindChild("Grid/btnBuyChips2/Label").GetComponent<UILabel>().text = csInitStore.GetPrice("eng5");
+		vBuyChips.transform.FindChild("Grid/btnBuyChips3/Label").GetComponent<UILabel>().text = csInitStore.GetPrice("eng4");
+		vBuyChips.transform.FindChild("Grid/btnBuyChips4/Label").GetComponent<UILabel>().text = csInitStore.GetPrice("eng3");
+		vBuyChips.transform.FindChild("Grid/btnBuyChips5/Label").GetComponent<UILabel>().text = csInitStore.GetPrice("eng2");
+		vBuyChips.transform.FindChild("Grid/btnBuyChips6/Label").GetComponent<UILabel>().text = csInitStore.GetPrice("eng1");
 	}
 
 	public virtual void Update()
@@ -257,8 +234,7 @@ public class sceneHome : MonoBehaviour
 		{
 			Debug.Log("Failed to load image");
 		}
-		UITexture component = GameObject.Find("imgPlayerAvatar").GetComponent<UITexture>();
-		component.mainTexture = tex;
+		GameObject.Find("imgPlayerAvatar").GetComponent<UITexture>().mainTexture = tex;
 		Texture2D mask = Resources.Load<Texture2D>("avatar_mask");
 		Shader shader = Shader.Find("MaskedTexture");
 		if (shader != null)
@@ -270,24 +246,20 @@ public class sceneHome : MonoBehaviour
 			}
 			else
 			{
-				UITexture component2 = GameObject.Find("imgPlayerAvatar").GetComponent<UITexture>();
-				component2.mainTexture = Resources.Load<Texture2D>("fail_pic");
+				GameObject.Find("imgPlayerAvatar").GetComponent<UITexture>().mainTexture = Resources.Load<Texture2D>("fail_pic");
 			}
 			if (avatar == string.Empty)
 			{
-				UITexture component3 = GameObject.Find("imgPlayerAvatar").GetComponent<UITexture>();
-				component3.mainTexture = Resources.Load<Texture2D>("fail_pic");
+				GameObject.Find("imgPlayerAvatar").GetComponent<UITexture>().mainTexture = Resources.Load<Texture2D>("fail_pic");
 			}
 			material.SetTexture("_Mask", mask);
-			UITexture component4 = GameObject.Find("imgPlayerAvatar").GetComponent<UITexture>();
-			component4.material = material;
+			GameObject.Find("imgPlayerAvatar").GetComponent<UITexture>().material = material;
 		}
 	}
 
 	public virtual void onMarketPurchaseCancelled(PurchasableVirtualItem pvi)
 	{
-		UILabel component = GameObject.Find("pnlNotify/lblText").GetComponent<UILabel>();
-		component.text = "Purchase cancelled...";
+		GameObject.Find("pnlNotify/lblText").GetComponent<UILabel>().text = "Purchase cancelled...";
 		TweenAlpha.Begin(GameObject.Find("pnlNotify"), 0.5f, 0f);
 	}
 
@@ -303,8 +275,7 @@ public class sceneHome : MonoBehaviour
 
 	public virtual IEnumerator ValidatePurchase(string itemId, string receipt)
 	{
-		UILabel component = GameObject.Find("pnlNotify/lblText").GetComponent<UILabel>();
-		component.text = "Purchase complete!";
+		GameObject.Find("pnlNotify/lblText").GetComponent<UILabel>().text = "Purchase complete!";
 		TweenAlpha.Begin(GameObject.Find("pnlNotify"), 0.3f, 1f);
 		Debug.Log("Validating Purchase");
 		Poker poker = new Poker();
@@ -322,8 +293,7 @@ public class sceneHome : MonoBehaviour
 			JsonData jsonData = JsonMapper.ToObject(response.ToString());
 			PlayerPrefs.SetString("playerBank", jsonData["response"]["playerBank"].ToString());
 			PlayerPrefs.SetString("playerBankAmount", jsonData["response"]["playerBankAmount"].ToString());
-			UILabel component = GameObject.Find("lblBuyChips").GetComponent<UILabel>();
-			component.text = PlayerPrefs.GetString("playerBank") + " chips";
+			GameObject.Find("lblBuyChips").GetComponent<UILabel>().text = PlayerPrefs.GetString("playerBank") + " chips";
 		}
 		TweenAlpha.Begin(GameObject.Find("pnlNotify"), 0.3f, 0f);
 		Debug.Log(response);
@@ -374,8 +344,7 @@ public class sceneHome : MonoBehaviour
 
 	public virtual void buyChips(string item)
 	{
-		UILabel component = GameObject.Find("pnlNotify/lblText").GetComponent<UILabel>();
-		component.text = "Contacting store..";
+		GameObject.Find("pnlNotify/lblText").GetComponent<UILabel>().text = "Contacting store..";
 		TweenAlpha.Begin(GameObject.Find("pnlNotify"), 0.3f, 1f);
 		csInitStore.BuyItem(item);
 	}
@@ -446,8 +415,7 @@ public class sceneHome : MonoBehaviour
 				players = 9;
 			}
 		}
-		UILabel component = GameObject.Find("pnlNotify/lblText").GetComponent<UILabel>();
-		component.text = vocab[UnityEngine.Random.Range(0, vocab.Length)];
+		GameObject.Find("pnlNotify/lblText").GetComponent<UILabel>().text = vocab[UnityEngine.Random.Range(0, vocab.Length)];
 		TweenAlpha.Begin(GameObject.Find("pnlNotify"), 0.3f, 1f);
 		yield return new WaitForSeconds(0.5f);
 		Poker poker = new Poker();
@@ -496,8 +464,7 @@ public class sceneHome : MonoBehaviour
 			}
 			catch (Exception ex)
 			{
-				UILabel component = GameObject.Find("pnlNotify/lblText").GetComponent<UILabel>();
-				component.text = "hmm...";
+				GameObject.Find("pnlNotify/lblText").GetComponent<UILabel>().text = "hmm...";
 				TweenAlpha.Begin(GameObject.Find("pnlNotify"), 0.5f, 0f);
 				Debug.Log("Err " + ex.Message);
 				Debug.Log(response.ToString());
@@ -505,8 +472,7 @@ public class sceneHome : MonoBehaviour
 		}
 		else
 		{
-			UILabel component = GameObject.Find("pnlNotify/lblText").GetComponent<UILabel>();
-			component.text = "hmm...";
+			GameObject.Find("pnlNotify/lblText").GetComponent<UILabel>().text = "hmm...";
 			TweenAlpha.Begin(GameObject.Find("pnlNotify"), 0.5f, 0f);
 			Debug.Log("No data");
 		}
@@ -514,8 +480,7 @@ public class sceneHome : MonoBehaviour
 
 	public virtual IEnumerator Alert(string msg)
 	{
-		UILabel component = GameObject.Find("pnlNotify/lblText").GetComponent<UILabel>();
-		component.text = msg;
+		GameObject.Find("pnlNotify/lblText").GetComponent<UILabel>().text = msg;
 		yield return new WaitForSeconds(3f);
 		TweenAlpha.Begin(GameObject.Find("pnlNotify"), 0.3f, 0f);
 		btnBuyChips();
@@ -535,8 +500,7 @@ public class sceneHome : MonoBehaviour
 	public virtual void btnSitNGoSettings()
 	{
 		showInfoPanel(vSitNGo);
-		UILabel component = GameObject.Find("chkSitNGoSeats/Label").GetComponent<UILabel>();
-		component.text = "9 seats";
+		GameObject.Find("chkSitNGoSeats/Label").GetComponent<UILabel>().text = "9 seats";
 	}
 
 	public virtual void showInfoPanel(object thePanelToShow)
@@ -544,12 +508,7 @@ public class sceneHome : MonoBehaviour
 		NGUITools.SetActive(vBuyChips, false);
 		NGUITools.SetActive(vCashGame, false);
 		NGUITools.SetActive(vSitNGo, false);
-		object obj = thePanelToShow;
-		if (!(thePanelToShow is GameObject))
-		{
-			obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-		}
-		NGUITools.SetActive((GameObject)obj, true);
+		NGUITools.SetActive((GameObject)thePanelToShow, true);
 	}
 
 	public virtual IEnumerator getUser()
@@ -571,12 +530,9 @@ public class sceneHome : MonoBehaviour
 				PlayerPrefs.SetString("playerBankAmount", jsonData["response"]["playerBankAmount"].ToString());
 				PlayerPrefs.SetString("playerRank", jsonData["response"]["playerRank"].ToString());
 				PlayerPrefs.SetString("playerAvatar", jsonData["response"]["playerAvatar"].ToString());
-				UILabel component = GameObject.Find("lblPlayerName").GetComponent<UILabel>();
-				component.text = PlayerPrefs.GetString("playerName");
-				UILabel component2 = GameObject.Find("lblPlayerRank").GetComponent<UILabel>();
-				component2.text = PlayerPrefs.GetString("playerRank");
-				UILabel component3 = GameObject.Find("lblBuyChips").GetComponent<UILabel>();
-				component3.text = PlayerPrefs.GetString("playerBank") + " chips";
+				GameObject.Find("lblPlayerName").GetComponent<UILabel>().text = PlayerPrefs.GetString("playerName");
+				GameObject.Find("lblPlayerRank").GetComponent<UILabel>().text = PlayerPrefs.GetString("playerRank");
+				GameObject.Find("lblBuyChips").GetComponent<UILabel>().text = PlayerPrefs.GetString("playerBank") + " chips";
 			}
 			catch (Exception)
 			{
@@ -598,26 +554,21 @@ public class sceneHome : MonoBehaviour
 	{
 		this.budgetCashGameAmount = Mathf.Round(UIProgressBar.current.value * UIProgressBar.current.value * this.strToFloat(PlayerPrefs.GetString("playerBankAmount")));
 		PlayerPrefs.SetFloat("CashGameAmount", UIProgressBar.current.value);
-		UILabel component = GameObject.Find("sldCashGameAmount/Label").GetComponent<UILabel>();
-		component.text = this.CurrencyFormat(this.budgetCashGameAmount);
-		UILabel component2 = GameObject.Find("lblCashGame").GetComponent<UILabel>();
-		component2.text = this.CurrencyFormat(this.budgetCashGameAmount);
+		GameObject.Find("sldCashGameAmount/Label").GetComponent<UILabel>().text = this.CurrencyFormat(this.budgetCashGameAmount);
+		GameObject.Find("lblCashGame").GetComponent<UILabel>().text = this.CurrencyFormat(this.budgetCashGameAmount);
 	}
 
 	public virtual void setSitNGoAmount()
 	{
 		this.budgetSitNGoAmount = Mathf.Round(UIProgressBar.current.value * UIProgressBar.current.value * this.strToFloat(PlayerPrefs.GetString("playerBankAmount")));
 		PlayerPrefs.SetFloat("SitNGoAmount", UIProgressBar.current.value);
-		UILabel component = GameObject.Find("sldSitNGoAmount/Label").GetComponent<UILabel>();
-		component.text = this.CurrencyFormat(this.budgetSitNGoAmount);
-		UILabel component2 = GameObject.Find("lblSitNGo").GetComponent<UILabel>();
-		component2.text = this.CurrencyFormat(this.budgetSitNGoAmount);
+		GameObject.Find("sldSitNGoAmount/Label").GetComponent<UILabel>().text = this.CurrencyFormat(this.budgetSitNGoAmount);
+		GameObject.Find("lblSitNGo").GetComponent<UILabel>().text = this.CurrencyFormat(this.budgetSitNGoAmount);
 	}
 
 	public virtual void setCashGameSeats()
 	{
-		bool flag = true;
-		if (GameObject.Find("chkCashGameSeats").GetComponent<UIToggle>().value == flag)
+		if (GameObject.Find("chkCashGameSeats").GetComponent<UIToggle>().value)
 		{
 			PlayerPrefs.SetInt("CashGameSeats", 0);
 			this.chkCashGameSeats = true;
@@ -631,8 +582,7 @@ public class sceneHome : MonoBehaviour
 
 	public virtual void setSitNGoSeats()
 	{
-		bool flag = true;
-		if (GameObject.Find("chkSitNGoSeats").GetComponent<UIToggle>().value == flag)
+		if (GameObject.Find("chkSitNGoSeats").GetComponent<UIToggle>().value)
 		{
 			PlayerPrefs.SetInt("SitNGoSeats", 0);
 			this.chkSitNGoSeats = true;

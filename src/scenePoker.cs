@@ -349,24 +349,20 @@ public class scenePoker : MonoBehaviour
 				}
 			}
 		}
-		float f = px;
 		Vector3 p = ((UIPanel) GameObject.Find(playerAction[RuntimeServices.UnboxInt32(i)].name).GetComponent(typeof(UIPanel))).transform.position;
-		p.x = f;
+		p.x = px;
 		((UIPanel) GameObject.Find(playerAction[RuntimeServices.UnboxInt32(i)].name).GetComponent(typeof(UIPanel))).transform.position = p;
-		f = py;
 		p = ((UIPanel) GameObject.Find(playerAction[RuntimeServices.UnboxInt32(i)].name).GetComponent(typeof(UIPanel))).transform.position;
-		p.y = f;
+		p.y = py;
 		((UIPanel) GameObject.Find(playerAction[RuntimeServices.UnboxInt32(i)].name).GetComponent(typeof(UIPanel))).transform.position = p;
 	}
 	public virtual void PayoutAction(int i)
 	{
-		int length = 100;
 		Vector3 p = ((UIPanel) GameObject.Find(playerAction[i].name).GetComponent(typeof(UIPanel))).transform.position;
-		p.x = length;
+		p.x = 100;
 		((UIPanel) GameObject.Find(playerAction[i].name).GetComponent(typeof(UIPanel))).transform.position = p;
-		float f = 74;
 		p = ((UIPanel) GameObject.Find(playerAction[i].name).GetComponent(typeof(UIPanel))).transform.position;
-		p.y = f;
+		p.y = 74;
 		((UIPanel) GameObject.Find(playerAction[i].name).GetComponent(typeof(UIPanel))).transform.position = p;
 		float x = ((UIButton) GameObject.Find("btnSit" + i).GetComponent(typeof(UIButton))).transform.localPosition.x;
 		float y = ((UIButton) GameObject.Find("btnSit" + i).GetComponent(typeof(UIButton))).transform.localPosition.y;
@@ -626,7 +622,6 @@ public class scenePoker : MonoBehaviour
 	}
 	public virtual IEnumerator sendAction(string action, float amount)
 	{
-		bool y = true;
 		hideControls();
 		StartCoroutine(stopTimer(GameObject.Find("pnlPlayer4")));
 		waitTime = 0;
@@ -652,7 +647,7 @@ public class scenePoker : MonoBehaviour
 		{
 			yield return StartCoroutine(poker.api(url));
 		}
-		if (standUp == y)
+		if (standUp)
 		{
 			standUp = false;
 			leaveNow();
@@ -1305,13 +1300,13 @@ public class scenePoker : MonoBehaviour
 	}
 	public virtual void ShowAction(object i)
 	{
-		TweenWidth w = TweenWidth.Begin((UIWidget) GameObject.Find(playerAction[RuntimeServices.UnboxInt32(i)].name + "/widget").GetComponent(typeof(UIWidget)), 0.3f, 0);
+		TweenWidth.Begin((UIWidget) GameObject.Find(playerAction[RuntimeServices.UnboxInt32(i)].name + "/widget").GetComponent(typeof(UIWidget)), 0.3f, 0);
 		TweenAlpha o = TweenAlpha.Begin(GameObject.Find(playerAction[RuntimeServices.UnboxInt32(i)].name), 0.5f, 1f);
 		o.AddOnFinished(OpenAction);
 	}
 	public virtual void OpenAction()
 	{
-		TweenWidth i = TweenWidth.Begin((UIWidget) GameObject.Find(UITweener.current.name + "/widget").GetComponent(typeof(UIWidget)), 0.3f, 80);
+		TweenWidth.Begin((UIWidget) GameObject.Find(UITweener.current.name + "/widget").GetComponent(typeof(UIWidget)), 0.3f, 80);
 	}
 	public virtual void AnimateAction(GameObject pnlAction, float speed, Vector3 pos)
 	{
@@ -1521,21 +1516,18 @@ public class scenePoker : MonoBehaviour
 		{
 			yield break;
 		}
-		TweenColor tweenColor = null;
-		tweenColor = (TweenColor) GameObject.Find(activePlayerPanel + "/timer").GetComponent("TweenColor");
+		TweenColor tweenColor = (TweenColor) GameObject.Find(activePlayerPanel + "/timer").GetComponent("TweenColor");
 		if (tweenColor.enabled)
 		{
 			yield break;
 		}
 		tweenColor.ResetToBeginning();
 		tweenColor.enabled = true;
-		Orbit tracker = null;
-		tracker = (Orbit) GameObject.Find(activePlayerPanel + "/tracker").GetComponent("Orbit");
+		Orbit tracker = (Orbit) GameObject.Find(activePlayerPanel + "/tracker").GetComponent("Orbit");
 		tracker.resetNow();
 		tracker.run = true;
 		GameObject.Find(activePlayerPanel + "/tracker").particleSystem.Play(true);
-		CircularProgress timer = null;
-		timer = (CircularProgress) GameObject.Find(activePlayerPanel + "/timer").GetComponent("CircularProgress");
+		CircularProgress timer = (CircularProgress) GameObject.Find(activePlayerPanel + "/timer").GetComponent("CircularProgress");
 		timer.run = true;
 		TweenAlpha.Begin(GameObject.Find(activePlayerPanel + "/timer"), 0.5f, 1f);
 		Debug.Log("Waiting for player => " + activePlayerName + " => " + activePlayerPanel + " myPos => " + myPos + " => " + activePlayer + " => " + myUsername + " => mypot " + mypot);
@@ -1600,13 +1592,11 @@ public class scenePoker : MonoBehaviour
 	}
 	public virtual IEnumerator stopTimer(GameObject pnlPlayer)
 	{
-		CircularProgress timer = null;
-		timer = (CircularProgress) GameObject.Find(pnlPlayer.name + "/timer").GetComponent("CircularProgress");
+		CircularProgress timer = (CircularProgress) GameObject.Find(pnlPlayer.name + "/timer").GetComponent("CircularProgress");
 		timer.stop = true;
 		timer.run = false;
 		TweenAlpha.Begin(GameObject.Find(pnlPlayer.name + "/timer"), 0.3f, 0f);
-		TweenColor tweenColor = null;
-		tweenColor = (TweenColor) GameObject.Find(pnlPlayer.name + "/timer").GetComponent("TweenColor");
+		TweenColor tweenColor = (TweenColor) GameObject.Find(pnlPlayer.name + "/timer").GetComponent("TweenColor");
 		if (tweenColor.enabled)
 		{
 			tweenColor.enabled = false;
@@ -1614,8 +1604,7 @@ public class scenePoker : MonoBehaviour
 		}
 		GameObject.Find(pnlPlayer.name + "/tracker").particleSystem.Stop();
 		yield return new WaitForSeconds(2 - 1);
-		Orbit tracker = null;
-		tracker = (Orbit) GameObject.Find(pnlPlayer.name + "/tracker").GetComponent("Orbit");
+		Orbit tracker = (Orbit) GameObject.Find(pnlPlayer.name + "/tracker").GetComponent("Orbit");
 		tracker.resetNow();
 		yield break;
 	}
@@ -1823,8 +1812,7 @@ public class scenePoker : MonoBehaviour
 	}
 	public virtual void setBetAmount()
 	{
-		float currentValue = 0f;
-		currentValue = UIProgressBar.current.value;
+		float currentValue = UIProgressBar.current.value;
 		showBetAmount(currentValue);
 	}
 	public virtual void showBetAmount(float currentValue)
@@ -1964,8 +1952,7 @@ public class scenePoker : MonoBehaviour
 	}
 	public virtual void setVibrate()
 	{
-		bool on = true;
-		if (((UIToggle) GameObject.Find("chkVibrate").GetComponent(typeof(UIToggle))).value == on)
+		if (((UIToggle) GameObject.Find("chkVibrate").GetComponent(typeof(UIToggle))).value)
 		{
 			PlayerPrefs.SetInt("Vibrate", 0);
 		}
@@ -1976,8 +1963,7 @@ public class scenePoker : MonoBehaviour
 	}
 	public virtual void setVoice()
 	{
-		bool on = true;
-		if (((UIToggle) GameObject.Find("chkVoice").GetComponent(typeof(UIToggle))).value == on)
+		if (((UIToggle) GameObject.Find("chkVoice").GetComponent(typeof(UIToggle))).value)
 		{
 			PlayerPrefs.SetInt("Voice", 0);
 		}
@@ -1988,8 +1974,7 @@ public class scenePoker : MonoBehaviour
 	}
 	public virtual IEnumerator TextToSpeech(object sentence)
 	{
-		bool y = true;
-		if (((UIToggle) GameObject.Find("chkVoice").GetComponent(typeof(UIToggle))).value != y)
+		if (!((UIToggle) GameObject.Find("chkVoice").GetComponent(typeof(UIToggle))).value)
 		{
 			yield break;
 		}
