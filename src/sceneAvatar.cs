@@ -134,7 +134,7 @@ public class sceneAvatar : MonoBehaviour
 		string vocab = PlayerPrefs.GetString("loadVocab");
 		// loadVocab is a comma-separated list stored at sign-in. If it was never set, Split yields
 		// one empty entry and the notice shows blank.
-		string[] phrases = vocab.Split(new char[] { ","[0] });
+		string[] phrases = vocab.Split(new char[] { ',' });
 		((UILabel)GameObject.Find("pnlNotify/lblText").GetComponent(typeof(UILabel))).text = phrases[Random.Range(0, phrases.Length)];
 		TweenAlpha.Begin(GameObject.Find("pnlNotify"), 0.3f, 1f);
 		// fbId stays empty unless a login callback has set it.

@@ -672,7 +672,7 @@ public class scenePoker : MonoBehaviour
 	public virtual void checkLatency()
 	{
 		latency = (DateTime.Now.Ticks - timeNow);
-		latency = latency / 10000000;
+		latency = latency / TimeSpan.TicksPerSecond;
 		if (latency <= 1.5f)
 		{
 			((UISprite) GameObject.Find("pnlTable/imgLatency").GetComponent(typeof(UISprite))).spriteName = "signalExcellent";
@@ -1603,7 +1603,7 @@ public class scenePoker : MonoBehaviour
 			tweenColor.ResetToBeginning();
 		}
 		GameObject.Find(pnlPlayer.name + "/tracker").particleSystem.Stop();
-		yield return new WaitForSeconds(2 - 1);
+		yield return new WaitForSeconds(1);
 		Orbit tracker = (Orbit) GameObject.Find(pnlPlayer.name + "/tracker").GetComponent("Orbit");
 		tracker.resetNow();
 		yield break;
@@ -1983,7 +1983,7 @@ public class scenePoker : MonoBehaviour
 			yield break;
 		}
 		lastStatus = (string) sentence;
-		if (DateTime.Now.Ticks - timeLastStatus < 10000000L * 3)
+		if (DateTime.Now.Ticks - timeLastStatus < TimeSpan.TicksPerSecond * 3)
 		{
 			yield break;
 		}
